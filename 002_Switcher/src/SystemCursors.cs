@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Forms;
+
+namespace Switcher {
+  public static class SystemCursors {
+    private static Cursor _hand;
+
+    public static Cursor Default {
+      get {
+        return Cursors.Default;
+      }
+    }
+
+    public static Cursor Hand {
+      get {
+        if (_hand == null) {
+          // Asks the system for its own hand cursor and falls back to the WinForms hand cursor
+          // when none is returned; the result is cached after the first call.
+          IntPtr function = NativeMethods.LoadCursor(IntPtr.Zero, (IntPtr)32649);
+          _hand = function == IntPtr.Zero ? Cursors.Hand : new Cursor(function);
+        }
+        return _hand;
+      }
+    }
+
+    public static Cursor Wait {
+      get {
+        return Cursors.WaitCursor;
+      }
+    }
+
+    public static Cursor Working {
+      get {
+        return Cursors.AppStarting;
+      }
+    }
+  }
+}

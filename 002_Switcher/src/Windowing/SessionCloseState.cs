@@ -1,0 +1,11 @@
+namespace Switcher.Windowing
+{
+    /// <summary>
+    /// Closing comes before Closed.
+    /// </summary>
+    public enum SessionCloseState
+    {
+        Closing,
+        Closed
+    }
+}
