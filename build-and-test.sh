@@ -1,0 +1,37 @@
+#!/usr/bin/env bash
+# Installs what is missing, builds Donate, Switcher, the Windows stand-in (stubs/win32) and the
+# tests, then runs the tests under Mono and Xvfb. Ends with a line "N passed, N failed".
+set -eu
+cd "$(dirname "$0")"
+export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
+
+need=""
+for p in mono-devel libgdiplus xvfb xauth gcc make libx11-dev; do
+  dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
+done
+if [ -n "$need" ]; then
+  apt-get update -q
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -q $need
+fi
+
+dotnet build 001_Donate/Donate.csproj -nologo -v q
+dotnet build tests/Switcher.Tests/Switcher.Tests.csproj -nologo -v q
+if [ -f stubs/win32/Makefile ]; then
+  make -s -C stubs/win32
+  for d in 002_Switcher/bin/Debug/net48 tests/Switcher.Tests/bin/Debug/net48; do
+    cp stubs/win32/libwin32.so stubs/win32/Switcher.exe.config "$d/"
+  done
+fi
+
+runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^[^ ]* //')" -path '*xunit.runner.console/2.9.3/tools/net48/xunit.console.exe' | head -n 1)
+log=$(mktemp)
+set +e
+xvfb-run -a mono "$runner" tests/Switcher.Tests/bin/Debug/net48/Switcher.Tests.dll -noshadow -parallel none | tee "$log"
+rc=${PIPESTATUS[0]}
+set -e
+total=$(sed -n 's/.*Total: \([0-9]*\).*/\1/p' "$log" | tail -n 1)
+failed=$(sed -n 's/.*Failed: \([0-9]*\).*/\1/p' "$log" | tail -n 1)
+skipped=$(sed -n 's/.*Skipped: \([0-9]*\).*/\1/p' "$log" | tail -n 1)
+rm -f "$log"
+echo "$(( ${total:-0} - ${failed:-0} - ${skipped:-0} )) passed, ${failed:-0} failed"
+[ "$rc" -eq 0 ] && [ -n "$total" ]
