@@ -65,7 +65,7 @@ namespace Switcher
 		/// </summary>
 		public static RectangleF Center(RectangleF rect, RectangleF parent, CenterScalingMode scalingMode)
 		{
-			if (scalingMode == CenterScalingMode.NoScaling)
+			if (scalingMode == CenterScalingMode.None)
 			{
 				return Center(rect, GetCenter(parent));
 			}

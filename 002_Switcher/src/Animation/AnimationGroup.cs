@@ -23,7 +23,7 @@ namespace Switcher.Animation
         /// <paramref name="animation"/> is already associated with a parent or
         /// a timer.
         /// </exception>
-        public void AddChild(Animatable animation)
+        public new void AddChild(Animatable animation)
         {
             base.AddChild(animation);
         }

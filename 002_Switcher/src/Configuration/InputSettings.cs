@@ -111,6 +111,30 @@ namespace Switcher.Configuration
                 }
             }
 
+            /// <summary>
+            /// Custom load code for <see cref="InputBindingCollection"/>, the counterpart of
+            /// <see cref="SaveList"/>: each trigger element gives a binding to the command named by
+            /// its Command attribute.
+            /// </summary>
+            /// <param name="element">The element holding the list items.</param>
+            /// <param name="list">The list to populate.</param>
+            protected override void LoadList(XmlElement element, IList list)
+            {
+                InputBindingCollection collection = list as InputBindingCollection;
+                if (collection == null)
+                {
+                    // Default behavior
+                    base.LoadList(element, list);
+                    return;
+                }
+
+                collection.Clear();
+                foreach (XmlElement triggerElement in element.SelectNodes("ns:*", NamespaceManager))
+                {
+                    collection.Add(_commandLoader.GetCommand(triggerElement.GetAttribute("Command")), (InputTrigger)Load(triggerElement));
+                }
+            }
+
             TCommandLoader _commandLoader;
         }
     }

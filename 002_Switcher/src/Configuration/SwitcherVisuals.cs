@@ -1,7 +1,5 @@
 using System;
 
-using Switcher.Resources;
-using Switcher.Shell;
 using Switcher.Visuals;
 
 namespace Switcher.Configuration

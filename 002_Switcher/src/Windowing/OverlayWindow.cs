@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Switcher.Native;
 
 namespace Switcher.Windowing
 {
@@ -489,7 +488,7 @@ namespace Switcher.Windowing
                     CreateParams cp = base.CreateParams;
 
                     // hide overlay from Alt+Tab
-                    cp.ExStyle |= NativeMethods.WindowStylesEx.ToolWindow;
+                    cp.ExStyle |= (int)NativeMethods.WindowExStyles.ToolWindow;
 
                     return cp;
                 }

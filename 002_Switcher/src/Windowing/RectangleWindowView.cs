@@ -641,7 +641,7 @@ namespace Switcher.Windowing
             RectangleWindowProperties[] properties =
                 new RectangleWindowProperties[windows.Count];
             for (int i = 0; i < properties.Length; i++)
-                properties[i] = new RectangleWindowProperties(windows[i]);
+                properties[i] = new RectangleWindowProperties(windows[i].InitialBounds, Color.White, windows[i], i);
 
             return CreateLayoutAlgorithm(screenAspect, properties);
         }

@@ -148,7 +148,7 @@ namespace Switcher.Windowing
                 // the session's restored title.
                 if (!this.Visible)
                 {
-                    RuntimeSettings settings = RuntimeSettings.Application;
+                    SwitcherSettings settings = RuntimeSettings.Application;
                     Boolean visible = false;
 
                     switch (settings.SearchWindowVisibilityMode)
@@ -187,7 +187,7 @@ namespace Switcher.Windowing
             _queryTextBox.TextChanged += (a, b) =>
             {
                 WindowSession session = _manager.GetCurrentSession();
-                DesktopWindowFilters filters = session.WindowFilters;
+                WindowFilterCollection filters = session.WindowFilters;
                 TitleFilter filter = (TitleFilter)filters.Ensure(typeof(TitleFilter));
                 filter.Title = _queryTextBox.Text;
 
@@ -342,7 +342,7 @@ namespace Switcher.Windowing
         private void UpdateQueryTextBox()
         {
             WindowSession session = _manager.GetCurrentSession();
-            DesktopWindowFilters filters = session.WindowFilters;
+            WindowFilterCollection filters = session.WindowFilters;
 
             // A null result means the session has no title filter, and the box is cleared.
             TitleFilter filter = (TitleFilter)filters.Find(typeof(TitleFilter));
@@ -401,7 +401,7 @@ namespace Switcher.Windowing
 
         private void AnimateVisibleEnter()
         {
-            RuntimeSettings settings = RuntimeSettings.Application;
+            SwitcherSettings settings = RuntimeSettings.Application;
 
             // The search button may have hidden the text box, and the layout must be sized with it
             // shown. PerformLayout runs again even when the box was already visible.
@@ -420,7 +420,7 @@ namespace Switcher.Windowing
 
         private void AnimateVisibleExit()
         {
-            RuntimeSettings settings = RuntimeSettings.Application;
+            SwitcherSettings settings = RuntimeSettings.Application;
             Double duration = settings.AnimationTransitionDuration;
 
             // Exit keeps the bounds and only fades to 0.
@@ -432,7 +432,7 @@ namespace Switcher.Windowing
 
         private void PerformLayout()
         {
-            RuntimeSettings settings = RuntimeSettings.Application;
+            SwitcherSettings settings = RuntimeSettings.Application;
             // Panel size plus overlay padding on both sides, for example a 272x24 panel with
             // padding 4 gives 280x32. The origin is then replaced by anchoring to the primary
             // screen per the alignment setting.

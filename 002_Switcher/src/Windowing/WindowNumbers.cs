@@ -58,10 +58,10 @@ namespace Switcher.Windowing
                     }
                 }
 
-                // Indexes past the window count, or windows marked disabled, do nothing and return
+                // Indexes past the window count, or windows that are not active, do nothing and return
                 // false.
                 if (index >= 0 && index < session.Windows.Count &&
-                    session.WindowInteraction[index] != WindowInteractionState.Disabled)
+                    session.WindowInteraction[index] == WindowInteractionMode.Active)
                 {
                     session.SelectedWindowIndex = index;
                     // Routed through the command so the view still gets first refusal, as with any

@@ -133,8 +133,8 @@ namespace Switcher.Windowing {
             _screenToWorldTransform = _worldToScreenTransform.Clone();
             _screenToWorldTransform.Invert();
 
-            _primaryBounds = _screenToWorldTransform.Transform(primaryScreen.Bounds);
-            _workingBounds = _screenToWorldTransform.Transform(primaryScreen.WorkingArea);
+            _primaryBounds = Utility.Transform(_screenToWorldTransform, primaryScreen.Bounds);
+            _workingBounds = Utility.Transform(_screenToWorldTransform, primaryScreen.WorkingArea);
         }
 
         private void SetupWindows(Thumbnail[] thumbnails) {
@@ -687,7 +687,7 @@ namespace Switcher.Windowing {
             if(index < 0 || index >= _manager.Views.Count) {
                 throw new ArgumentOutOfRangeException("index");
             }
-            return _manager.Views[_lastViewIndex].ViewType.Name;
+            return _manager.Views[index].ViewType.Name;
         }
 
         private void SaveSessionSettings() {

@@ -99,7 +99,7 @@ namespace Switcher.UI.Controls
 
 		private void ProcessKey(KeyEventType eventType, Keys key)
 		{
-			bool extended = ((key & Keys.Extended) == Keys.Extended);
+			bool extended = ((key & Utility.ExtendedKey) == Utility.ExtendedKey);
 			bool modifier = Utility.IsModifierKey(key);
 
 			// Set the editing keys
@@ -111,7 +111,7 @@ namespace Switcher.UI.Controls
 
 					// Modifiers are taken from the flags carried with each event, so pressing or
 					// releasing Ctrl updates the preview without a key code.
-					_editingModifiers = (key & (Keys.Alt | Keys.Control | Keys.Shift));
+					_editingModifiers = (key & Utility.ModifierKeys);
 					if (!modifier)
 						_editingKey = Utility.NormalizeKeyCode((key & Keys.KeyCode), extended);
 					break;
@@ -119,7 +119,7 @@ namespace Switcher.UI.Controls
 				case KeyEventType.Up:
 					if (_editing)
 					{
-						_editingModifiers = (key & (Keys.Alt | Keys.Control | Keys.Shift));
+						_editingModifiers = (key & Utility.ModifierKeys);
 
 						// Releasing everything with nothing captured ends the edit with Key set to
 						// None.

@@ -4,68 +4,137 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-namespace Switcher.Input
+namespace Switcher.UI.Controls
 {
-    public class CornerEdgeSelector : UserControl
+    public class RectangleRegionSelector : UserControl
     {
-        public CornerEdgeSelector()
+        public RectangleRegionSelector()
         {
             InitializeComponent();
 
-            // Each flag from CornerEdgeEnumerator gets one button. GetPosition maps the flag to a
-            // column (x) and row (y) of the 3×3 grid.
-            foreach (CornerEdges edge in new CornerEdgeEnumerator())
+            // Each single region gets one button. A region is 1 << (row * 4 + column), so x is the
+            // column and y the row of the 3×3 grid.
+            for (int i = 0; i < 9; i++)
             {
-                int x, y;
-                CornerEdgeEnumerator.GetPosition(edge, out x, out y);
-                CheckedButton button = new CheckedButton(this);
-                // The array is indexed [column, row], as in the layout panel. The CornerEdge
-                // getter and setter find each flag's button through the same GetPosition mapping.
+                int x = i % 3, y = i / 3;
+                RectangleRegion edge = (RectangleRegion)(1 << (y * 4 + x));
+                CheckedButton button = new CheckedButton(this, edge);
+                // The array is indexed [column, row], as in the layout panel. The button keeps
+                // its region for the Value getter and setter.
                 _buttons[x, y] = button;
                 button.Dock = DockStyle.Fill;
-                button.Margin = new Padding(0);
+                button.Margin = _buttonPadding;
                 _tablePanel.Controls.Add(button, x, y);
             }
         }
 
         [Category("Behavior")]
-        public event EventHandler CornerEdgeChanged;
+        public event EventHandler ValueChanged;
 
-        protected virtual void OnCornerEdgeChanged(EventArgs e)
+        protected virtual void OnValueChanged(EventArgs e)
         {
-            if (CornerEdgeChanged != null)
-                CornerEdgeChanged(this, e);
+            if (ValueChanged != null)
+                ValueChanged(this, e);
         }
 
-        [Category("Appearance"), DefaultValue(CornerEdges.None)]
-        public CornerEdges CornerEdge
+        [Category("Appearance"), DefaultValue(RectangleRegion.None)]
+        public RectangleRegion Value
         {
             get
             {
                 // The result is the OR of all checked flags. It is None when no button is checked.
-                CornerEdges result = CornerEdges.None;
+                RectangleRegion result = RectangleRegion.None;
 
-                foreach (CornerEdges edge in new CornerEdgeEnumerator())
+                foreach (CheckedButton button in _buttons)
                 {
-                    int x, y;
-                    CornerEdgeEnumerator.GetPosition(edge, out x, out y);
-                    if (_buttons[x, y].Checked)
-                        result |= edge;
+                    if (button.Checked)
+                        result |= button.Value;
                 }
 
                 return result;
             }
             set
             {
-                foreach (CornerEdges edge in new CornerEdgeEnumerator())
+                RectangleRegion oldValue = Value;
+                foreach (CheckedButton button in _buttons)
                 {
-                    int x, y;
-                    CornerEdgeEnumerator.GetPosition(edge, out x, out y);
-                    // Setting Checked from code only repaints. It never raises CornerEdgeChanged,
-                    // which only a click does.
-                    _buttons[x, y].Checked = 0 != (value & edge);
+                    // Setting Checked only repaints. ValueChanged is raised once below, so a
+                    // RectangleRegionButton caption follows values set from code too.
+                    button.Checked = 0 != (value & button.Value);
                 }
+                if (Value != oldValue)
+                    OnValueChanged(EventArgs.Empty);
             }
+        }
+
+        /// <summary>
+        /// Regions outside this set have their buttons hidden, so they cannot be picked.
+        /// </summary>
+        [Category("Behavior"), DefaultValue(RectangleRegion.All)]
+        public RectangleRegion AllowedValues
+        {
+            get { return _allowedValues; }
+            set
+            {
+                _allowedValues = value;
+                foreach (CheckedButton button in _buttons)
+                    button.Visible = 0 != (value & button.Value);
+            }
+        }
+
+        /// <summary>
+        /// Single makes a click select only the clicked region; Multiple makes it toggle the
+        /// region.
+        /// </summary>
+        [Category("Behavior"), DefaultValue(RectangleRegionSelectionMode.Multiple)]
+        public RectangleRegionSelectionMode SelectionMode
+        {
+            get { return _selectionMode; }
+            set { _selectionMode = value; }
+        }
+
+        /// <summary>
+        /// The margin around each button.
+        /// </summary>
+        [Category("Layout")]
+        public Padding ButtonPadding
+        {
+            get { return _buttonPadding; }
+            set
+            {
+                _buttonPadding = value;
+                foreach (CheckedButton button in _buttons)
+                    button.Margin = value;
+            }
+        }
+
+        /// <summary>
+        /// The share of the width and height taken by the middle column and row; the outer ones
+        /// split the rest. For example, 50 gives 25, 50 and 25 percent.
+        /// </summary>
+        [Category("Layout"), DefaultValue(60F)]
+        public float CenterSizePercentage
+        {
+            get { return _centerSizePercentage; }
+            set
+            {
+                _centerSizePercentage = value;
+                float side = (100F - value) / 2F;
+                this._tablePanel.ColumnStyles[0].Width = side;
+                this._tablePanel.ColumnStyles[1].Width = value;
+                this._tablePanel.ColumnStyles[2].Width = side;
+                this._tablePanel.RowStyles[0].Height = side;
+                this._tablePanel.RowStyles[1].Height = value;
+                this._tablePanel.RowStyles[2].Height = side;
+            }
+        }
+
+        private void OnButtonClick(RectangleRegion region)
+        {
+            if (_selectionMode == RectangleRegionSelectionMode.Single)
+                Value = region;
+            else
+                Value ^= region;
         }
 
         protected override void Dispose(bool disposing)
@@ -98,23 +167,29 @@ namespace Switcher.Input
             this._tablePanel.Size = new Size(200, 200);
             this._tablePanel.TabIndex = 0;
             // 
-            // CornerEdgeSelector
+            // RectangleRegionSelector
             // 
             this.AutoScaleDimensions = new SizeF(8F, 20F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.Controls.Add(this._tablePanel);
             this.Font = new Font("Segoe UI", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.Margin = new Padding(3, 4, 3, 4);
-            this.Name = "CornerEdgeSelector";
+            this.Name = "RectangleRegionSelector";
             this.Size = new Size(200, 200);
             this.ResumeLayout(false);
         }
 
         private class CheckedButton : Button
         {
-            public CheckedButton(CornerEdgeSelector selector)
+            public CheckedButton(RectangleRegionSelector selector, RectangleRegion region)
             {
                 _selector = selector;
+                _region = region;
+            }
+
+            public RectangleRegion Value
+            {
+                get { return _region; }
             }
 
             public bool Checked
@@ -215,15 +290,14 @@ namespace Switcher.Input
 
             protected override void OnClick(EventArgs e)
             {
-                // The state is toggled before base.OnClick, so Click handlers already see the new
-                // value. The selector is notified after the repaint.
-                _checked = !_checked;
+                // The selector sets the new state after base.OnClick, so Click handlers still see
+                // the old value. Checked repaints the buttons.
                 base.OnClick(e);
-                this.Refresh();
-                _selector.OnCornerEdgeChanged(EventArgs.Empty);
+                _selector.OnButtonClick(_region);
             }
 
-            private CornerEdgeSelector _selector;
+            private RectangleRegionSelector _selector;
+            private RectangleRegion _region;
             private bool _checked;
             private bool _mouseDown;
             private bool _mouseHover;
@@ -236,5 +310,9 @@ namespace Switcher.Input
         /// constructor fills it.
         /// </summary>
         private CheckedButton[,] _buttons = new CheckedButton[3, 3];
+        private RectangleRegion _allowedValues = RectangleRegion.All;
+        private RectangleRegionSelectionMode _selectionMode = RectangleRegionSelectionMode.Multiple;
+        private Padding _buttonPadding = new Padding(0);
+        private float _centerSizePercentage = 60F;
     }
 }
