@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
 
 need=""
-for p in mono-devel libgdiplus xvfb xauth gcc make libx11-dev; do
+for p in mono-devel libgdiplus xvfb xauth trayer gcc make libx11-dev; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
@@ -25,6 +25,8 @@ fi
 
 runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^[^ ]* //')" -path '*xunit.runner.console/2.9.3/tools/net48/xunit.console.exe' | head -n 1)
 log=$(mktemp)
+# The tests run on the stand-in's desktop; its log goes to a file of its own.
+export WIN32STUB_DESKTOP="$PWD/stubs/win32/desktop.txt" WIN32STUB_LOG="${WIN32STUB_LOG:-$(mktemp)}"
 set +e
 xvfb-run -a mono "$runner" tests/Switcher.Tests/bin/Debug/net48/Switcher.Tests.dll -noshadow -parallel none | tee "$log"
 rc=${PIPESTATUS[0]}

@@ -173,8 +173,10 @@ namespace Switcher {
 				CreateParams param = new CreateParams();
 				param.Caption = name;
 				// A message-only parent keeps the window hidden while it still receives sent and
-				// posted messages.
-				param.Parent = NativeMethods.Window.Message;
+				// posted messages. Mono's X11 driver throws on that parent; there a window that is
+				// never shown serves.
+				if (Type.GetType("Mono.Runtime") == null)
+					param.Parent = NativeMethods.Window.Message;
 				base.CreateHandle(param);
 			}
 
