@@ -15,12 +15,16 @@
  * - A log, one line per event, to stderr or to the file named by WIN32STUB_LOG (appended). Every
  *   line starts with "win32: " and a word, followed by key=value pairs; strings are quoted with
  *   \" \\ \n escapes. Words: desktop, foreground, zorder, minimize, restore, maximize, show,
- *   close, post, send, setlong, thumb, layered, taskdialog, session, hook, input, keybd, error.
+ *   close, post, send, find, setlong, thumb, layered, taskdialog, session, hook, input, keybd,
+ *   error.
  * - Messages to the program's own windows (X ids) go through the X server as Mono's posted
  *   message (ClientMessage, atom _SWF_PostMessageAtom, format 32, data hwnd, msg, wParam,
  *   lParam), which Mono's X11 driver dispatches to the window's WndProc on its UI thread, also
- *   in another process. This library opens its own Display; libX11 1.8 enables thread support in
- *   XOpenDisplay itself, so no XInitThreads is needed, and a mutex keeps our calls in one file.
+ *   in another process. SendMessage and SendMessageTimeout post the same way and answer 0, since
+ *   nothing comes back through the X server. FindWindowEx looks up the window name on the X
+ *   server (another instance's window). This library opens its own Display; libX11 1.8 enables
+ *   thread support in XOpenDisplay itself, so no XInitThreads is needed, and a mutex keeps our
+ *   calls on it one at a time.
  * - Input from a FIFO (WIN32STUB_INPUT; made with mkfifo when missing), read on a thread of this
  *   library that starts with the first SetWindowsHookEx or WTSRegisterSessionNotification and
  *   calls the low-level hook procedures itself (the program's InputHook moves each event to its
@@ -1132,7 +1136,7 @@ EXPORT int32_t DwmRegisterThumbnail(long dest, long src, long *id)
 	*id = 0;
 	pthread_mutex_lock(&g_lock);
 	fake_window *w = live_window(src);
-	thumbnail *t = w ? find_thumb(0) : NULL;
+	thumbnail *t = NULL;
 	for (int i = 0; w && i < MAX_TABLE && !t; i++)
 		if (!g_thumbs[i].id) t = &g_thumbs[i];
 	if (t) {
@@ -1342,7 +1346,7 @@ EXPORT void *CreateCompatibleDC(intptr_t hdc)
 		return NULL;
 	}
 	pthread_mutex_lock(&g_lock);
-	dc_entry *dc = find_dc(NULL);
+	dc_entry *dc = NULL;
 	for (int i = 0; i < MAX_TABLE && !dc; i++)
 		if (!g_dcs[i].graphics) dc = &g_dcs[i];
 	if (dc) *dc = (dc_entry){ graphics, bitmap, 1 };

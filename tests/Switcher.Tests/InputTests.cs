@@ -101,5 +101,20 @@ namespace Switcher.Tests
                 events.ConvertAll(e => e.Key));
             Assert.Equal(new[] { false, true, false, false }, swallowed);
         }
+
+        [Fact]
+        public void AHandledWindowsKeyReleaseIsStillSentAsARelease()
+        {
+            using (FedKeyInputHook hook = new FedKeyInputHook())
+            {
+                hook.KeyEvent += (sender, e) => e.Handled = true;
+                hook.Feed(KeyDown, Keys.LWin);
+                hook.Feed(KeyUp, Keys.LWin);
+            }
+
+            // The hook hands the release on through keybd_event; the key must not stay down.
+            System.Threading.Thread.Sleep(200);
+            Assert.Equal(0, NativeMethods.GetKeyState(Keys.LWin) & 0x8000);
+        }
     }
 }

@@ -10,13 +10,14 @@ namespace Switcher.Tests
         // "Colors", the zero-sized "Default IME" and the shell's "Program Manager" are no
         // application windows.
         [Fact]
-        public void RefreshListsTheApplicationWindowsInZOrderWithoutOwnedOnes()
+        public void RefreshListsTheApplicationWindowsWithoutOwnedOnes()
         {
             WindowFinder finder = new WindowFinder();
             finder.Refresh();
 
-            Assert.Equal(new[] { "Untitled - Notepad", "untitled.png - Paint.NET", "Example Domain - Mozilla Firefox", "Calculator" },
-                finder.ApplicationWindows.Select(Utility.GetWindowTitle).ToArray());
+            // Other tests bring windows to the front, so the order is left out here.
+            Assert.Equal(new[] { "Calculator", "Example Domain - Mozilla Firefox", "Untitled - Notepad", "untitled.png - Paint.NET" },
+                finder.ApplicationWindows.Select(Utility.GetWindowTitle).OrderBy(t => t, System.StringComparer.Ordinal).ToArray());
         }
     }
 }
