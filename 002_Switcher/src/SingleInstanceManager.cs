@@ -143,7 +143,12 @@ namespace Switcher {
 
 		void Dispose(bool disposing) {
 			if (_form != null) {
-				_form.DestroyHandle();
+				// Mono's X11 driver takes each window it destroys for a control's and throws on
+				// this one; there the handle is let go, and the window goes with the process.
+				if (Type.GetType("Mono.Runtime") == null)
+					_form.DestroyHandle();
+				else
+					_form.ReleaseHandle();
 				_form = null;
 			}
 			GC.SuppressFinalize(this);
