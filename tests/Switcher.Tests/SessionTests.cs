@@ -10,14 +10,17 @@ namespace Switcher.Tests
 {
     public class SessionTests
     {
-        // A session on the Windows stand-in's desktop, begun as the tray's Switch item begins it
-        // and ended as the Enter key's binding ends it.
+        // A session on the Windows stand-in's desktop, begun as the tray's Switch item begins it,
+        // driven by the commands that the key bindings run, and ended as Enter ends it. One
+        // manager only: the commands keep the handlers of every manager made.
         [Fact]
-        public void SessionShowsTheDesktopsWindowsAndEndsWithTheChosenOneInFront()
+        public void SessionShowsTheDesktopsWindowsChangesViewAndFiltersAndEndsWithTheChosenOneInFront()
         {
             using (WindowManager manager = new WindowManager())
             {
                 manager.AddView(new WindowViewType(typeof(TileWindowView)));
+                manager.AddView(new WindowViewType(typeof(DockWindowView)));
+                manager.AddView(new WindowViewType(typeof(GridWindowView)));
                 manager.BeginSession();
                 WindowSession session = manager.GetCurrentSession();
 
@@ -26,14 +29,32 @@ namespace Switcher.Tests
 
                 // The choice is made once the windows have moved into the view.
                 Pump(() => true, 1000);
+                Assert.IsType<TileWindowView>(session.View);
+                Run("View.BeginDock");
+                Assert.IsType<DockWindowView>(session.View);
+                Run("View.Next");
+                Assert.IsType<GridWindowView>(session.View);
+
+                // Calculator, the minimized one, goes to the background and comes back.
+                Run("Filter.ToggleExcludeMinimized");
+                Assert.Equal(WindowInteractionMode.Background, session.WindowInteraction[3]);
+                Run("Filter.Clear");
+                Assert.Equal(WindowInteractionMode.Active, session.WindowInteraction[3]);
+
+                Pump(() => true, 1000);
                 IntPtr chosen = session.Windows[1].Handle;
                 session.SelectedWindowIndex = 1;
-                SwitcherCommands.GetCommand("Session.EndActivate").Execute(InputCommandSources.Key);
+                Run("Session.EndActivate");
                 Pump(() => manager.SessionActive, 5000);
 
                 Assert.False(manager.SessionActive);
                 Assert.Equal(chosen, NativeMethods.GetForegroundWindow());
             }
+        }
+
+        private static void Run(string command)
+        {
+            SwitcherCommands.GetCommand(command).Execute(InputCommandSources.Key);
         }
 
         private static void Pump(Func<bool> busy, int milliseconds)
