@@ -595,19 +595,6 @@ namespace Switcher
 		}
 
 		/// <summary>
-		/// KBDLLHOOKSTRUCT, the data of a low-level keyboard hook event.
-		/// </summary>
-		[StructLayout(LayoutKind.Sequential)]
-		internal struct KBDLLHOOKSTRUCT
-		{
-			public uint KeyCode;
-			public uint ScanCode;
-			public uint Flags;
-			public uint Time;
-			public IntPtr ExtraInfo;
-		}
-
-		/// <summary>
 		/// MSLLHOOKSTRUCT, the data of a low-level mouse hook event.
 		/// </summary>
 		[StructLayout(LayoutKind.Sequential)]

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 // The settings form shows the product, file version and copyright; the single-instance check
 // compares file versions.
 [assembly: AssemblyTitle("Switcher")]
-[assembly: AssemblyDescription("")]
 [assembly: AssemblyCompany("Sample Author")]
 [assembly: AssemblyProduct("Switcher")]
 [assembly: AssemblyCopyright("Copyright © 2006-2007 by Sample Author.")]
