@@ -11,10 +11,10 @@ namespace Switcher.Tests
     public class SessionTests
     {
         // A session on the Windows stand-in's desktop, begun as the tray's Switch item begins it,
-        // driven by the commands that the key bindings run, and ended as Enter ends it. One
+        // driven by the commands that the key bindings run, and ended by a window number. One
         // manager only: the commands keep the handlers of every manager made.
         [Fact]
-        public void SessionShowsTheDesktopsWindowsChangesViewAndFiltersAndEndsWithTheChosenOneInFront()
+        public void SessionShowsTheDesktopsWindowsChangesViewAndFiltersAndEndsWithTheNumberedOneInFront()
         {
             using (WindowManager manager = new WindowManager())
             {
@@ -35,16 +35,19 @@ namespace Switcher.Tests
                 Run("View.Next");
                 Assert.IsType<GridWindowView>(session.View);
 
-                // Calculator, the minimized one, goes to the background and comes back.
+                // Calculator, the minimized one, goes to the background, where its number does not
+                // choose it, and comes back.
                 Run("Filter.ToggleExcludeMinimized");
                 Assert.Equal(WindowInteractionMode.Background, session.WindowInteraction[3]);
+                manager.ProcessSessionKey(new KeyInputHookEventArgs(KeyEventType.Down, Keys.D4));
+                Assert.NotEqual(3, session.SelectedWindowIndex);
                 Run("Filter.Clear");
                 Assert.Equal(WindowInteractionMode.Active, session.WindowInteraction[3]);
 
+                // The number key 2 chooses the second window and ends the session.
                 Pump(() => true, 1000);
                 IntPtr chosen = session.Windows[1].Handle;
-                session.SelectedWindowIndex = 1;
-                Run("Session.EndActivate");
+                manager.ProcessSessionKey(new KeyInputHookEventArgs(KeyEventType.Down, Keys.D2));
                 Pump(() => manager.SessionActive, 5000);
 
                 Assert.False(manager.SessionActive);
