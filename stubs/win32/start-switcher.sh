@@ -7,7 +7,10 @@
 set -eu
 top=$(cd "$(dirname "$0")/../.." && pwd)
 bin="$top/002_Switcher/bin/Debug/net48"
-cp "$top/stubs/win32/libwin32stub.so" "$top/stubs/win32/Switcher.exe.config" "$bin/"
+# A new file, and only when it differs: a running copy keeps the library it has mapped.
+for f in libwin32stub.so Switcher.exe.config; do
+  cmp -s "$top/stubs/win32/$f" "$bin/$f" || cp --remove-destination "$top/stubs/win32/$f" "$bin/"
+done
 run=${WIN32STUB_RUN:-/tmp/switcher-run}
 mkdir -p "$run"
 export WIN32STUB_DESKTOP=${WIN32STUB_DESKTOP:-$top/stubs/win32/desktop.txt}
