@@ -80,8 +80,12 @@ namespace Switcher.UI {
         /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
         protected override void Dispose(bool disposing) {
             // The designer container owns the icon and context menu, so disposing it removes the
-            // tray icon.
+            // tray icon. Mono's NotifyIcon(IContainer) does not add the icon to the container, so
+            // the icon and its menu are disposed here too: a visible icon left to its finalizer
+            // outlives the message loop. Disposing twice is harmless on .NET.
             if (disposing && components != null) {
+                _notifyIcon.Dispose();
+                _contextMenu.Dispose();
                 components.Dispose();
             }
             base.Dispose(disposing);
