@@ -612,11 +612,11 @@ namespace Switcher.Windowing
                         if (targetWindow != null)
                             targetWindow.EndMode = ApplicationWindowEndMode.Activate;
 
-                        // Every window except the one at SelectedWindowIndex is minimized; the
-                        // target window's Activate mode is set just above.
+                        // Every window except the target, the one the end was aimed at, is
+                        // minimized; the target window's Activate mode is set just above.
                         for (int i = 0; i < _session.Windows.Count; i++)
                         {
-                            if (i != _session.SelectedWindowIndex)
+                            if (i != targetWindowIndex)
                                 _session.Windows[i].EndMode = ApplicationWindowEndMode.Minimize;
                         }
                         break;
