@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
 
 need=""
-for p in mono-devel libgdiplus xvfb xauth trayer gcc make libx11-dev; do
+for p in mono-devel libgdiplus xvfb xauth trayer gcc make libx11-dev libxtst-dev; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then

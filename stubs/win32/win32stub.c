@@ -38,7 +38,11 @@
  *   keybd_event writes "key ... injected" lines into the same queue, so injected keys reach the
  *   hooks after the input already waiting, as on Windows. Without WIN32STUB_INPUT an internal
  *   pipe carries only those. The key state that GetKeyState reads changes after the hooks have
- *   seen an event, and not at all when a hook swallowed it.
+ *   seen an event, and not at all when a hook swallowed it. A key that no hook swallowed goes on
+ *   to the focused X window as a real key event (XTest), as on Windows, for the keys typed into
+ *   boxes: letters, digits, space, Shift, Backspace, Delete, Enter, Esc, Tab, arrows, Home, End.
+ *   Clicks on the program's windows are X events (xdotool or a real pointer); FIFO mouse lines
+ *   reach only the low-level mouse hook.
  * - GDI: an HDC from CreateCompatibleDC is a libgdiplus GpGraphics over the libgdiplus bitmap
  *   that the preceding CreateCompatibleBitmap made, because Mono's Graphics.FromHdc hands the
  *   HDC to GdipCreateFromHDC as a GpGraphics. UpdateLayeredWindow saves the frame as PNG into the
@@ -68,6 +72,8 @@
 #include <unistd.h>
 #include <X11/Xlib.h>
 #include <X11/Xutil.h>
+#include <X11/keysym.h>
+#include <X11/extensions/XTest.h>
 
 #define EXPORT __attribute__((visibility("default")))
 
@@ -905,6 +911,34 @@ static int call_hooks(int type, uint32_t msg, void *data)
 	return 0;
 }
 
+/* Sends a key that no hook swallowed on to the focused X window, for the keys typed into boxes. */
+static void x_pass_key(int vk, int up)
+{
+	KeySym sym = NoSymbol;
+	if (vk >= 'A' && vk <= 'Z') sym = XK_a + vk - 'A';
+	else if ((vk >= '0' && vk <= '9') || vk == ' ') sym = vk;
+	else if (vk >= 0x25 && vk <= 0x28) sym = XK_Left + vk - 0x25;
+	else if (vk == 0x10 || vk == 0xA0) sym = XK_Shift_L;
+	else if (vk == 0xA1) sym = XK_Shift_R;
+	else if (vk == 0x08) sym = XK_BackSpace;
+	else if (vk == 0x2E) sym = XK_Delete;
+	else if (vk == 0x0D) sym = XK_Return;
+	else if (vk == 0x1B) sym = XK_Escape;
+	else if (vk == 0x09) sym = XK_Tab;
+	else if (vk == 0x24) sym = XK_Home;
+	else if (vk == 0x23) sym = XK_End;
+	if (sym == NoSymbol) return;
+	pthread_mutex_lock(&g_xlock);
+	Display *display = x_display();
+	KeyCode code = display ? XKeysymToKeycode(display, sym) : 0;
+	if (code) {
+		XTestFakeKeyEvent(display, code, !up, CurrentTime);
+		XFlush(display);
+	}
+	pthread_mutex_unlock(&g_xlock);
+	log_line("input pass vk=0x%x up=%d keycode=%d", vk, up, code);
+}
+
 static void deliver_key(int vk, int up, int extended, int injected)
 {
 	pthread_mutex_lock(&g_lock);
@@ -921,6 +955,7 @@ static void deliver_key(int vk, int up, int extended, int injected)
 	if (!swallowed) g_keys[vk & 0xFF] = up ? 0 : 0x80;
 	pthread_mutex_unlock(&g_lock);
 	log_line("input key %s vk=0x%x msg=0x%x flags=0x%x swallowed=%d", up ? "up" : "down", vk, msg, data.flags, swallowed);
+	if (!swallowed) x_pass_key(vk, up);
 }
 
 static void deliver_mouse(const char *action, const char *button, int value, int x, int y)
