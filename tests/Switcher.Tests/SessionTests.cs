@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Switcher.Configuration;
 using Switcher.Input;
 using Switcher.Windowing;
 using Xunit;
@@ -11,10 +13,10 @@ namespace Switcher.Tests
     public class SessionTests
     {
         // A session on the Windows stand-in's desktop, begun as the tray's Switch item begins it,
-        // driven by the commands that the key bindings run, and ended by a window number. One
-        // manager only: the commands keep the handlers of every manager made.
+        // driven by the commands that the key bindings run, and ended by a window number, then by
+        // the mouse. One manager only: the commands keep the handlers of every manager made.
         [Fact]
-        public void SessionShowsTheDesktopsWindowsChangesViewAndFiltersAndEndsWithTheNumberedOneInFront()
+        public void SessionShowsTheDesktopsWindowsChangesViewAndFiltersAndEndsWithTheNumberedOrAimedOneInFront()
         {
             using (WindowManager manager = new WindowManager())
             {
@@ -52,6 +54,34 @@ namespace Switcher.Tests
 
                 Assert.False(manager.SessionActive);
                 Assert.Equal(chosen, NativeMethods.GetForegroundWindow());
+
+                // In the Dock view's "Click selects" mode, End and Minimize Others aimed by the
+                // mouse at a docked window that is not the shown one keeps that window and
+                // minimizes the others.
+                SwitcherSettings settings = RuntimeSettings.Application;
+                DockViewSelectMode mode = settings.DockViewSelectMode;
+                settings.SetValue(SwitcherSettingKey.DockViewSelectMode, DockViewSelectMode.ClickSelect, SettingSaveMode.Dirty);
+                try
+                {
+                    manager.BeginSession();
+                    session = manager.GetCurrentSession();
+                    Run("View.BeginDock");
+                    Pump(() => true, 1000);
+                    int aimed = session.SelectedWindowIndex == 0 ? 1 : 0;
+                    IntPtr[] handles = session.Windows.Select(w => w.Handle).ToArray();
+                    RectangleF docked = session.Windows[aimed].BoundsAnimation.CurrentValue;
+                    session.View.HandleMouseMove(new MouseEventArgs(MouseButtons.None, 0, (int)(docked.X + docked.Width / 2), (int)(docked.Y + docked.Height / 2), 0));
+                    SwitcherCommands.GetCommand("Session.EndMinimizeOthers").Execute(InputCommandSources.Mouse);
+                    Pump(() => manager.SessionActive, 5000);
+
+                    Assert.Equal(handles[aimed], NativeMethods.GetForegroundWindow());
+                    Assert.Equal(Enumerable.Range(0, handles.Length).Select(i => i != aimed).ToArray(),
+                        handles.Select(h => (NativeMethods.GetWindowLongPtr(h, NativeMethods.WindowLong.Style).ToInt64() & (long)NativeMethods.WindowStyles.Minimize) != 0).ToArray());
+                }
+                finally
+                {
+                    settings.SetValue(SwitcherSettingKey.DockViewSelectMode, mode, SettingSaveMode.Dirty);
+                }
             }
         }
 
