@@ -76,13 +76,20 @@ namespace Switcher.Tests
 
                     Assert.Equal(handles[aimed], NativeMethods.GetForegroundWindow());
                     Assert.Equal(Enumerable.Range(0, handles.Length).Select(i => i != aimed).ToArray(),
-                        handles.Select(h => (NativeMethods.GetWindowLongPtr(h, NativeMethods.WindowLong.Style).ToInt64() & (long)NativeMethods.WindowStyles.Minimize) != 0).ToArray());
+                        handles.Select(Minimized).ToArray());
                 }
                 finally
                 {
                     settings.SetValue(SwitcherSettingKey.DockViewSelectMode, mode, SettingSaveMode.Dirty);
                 }
             }
+        }
+
+        private static bool Minimized(IntPtr window)
+        {
+            bool minimized;
+            Utility.GetRestoredWindowLocation(window, out minimized);
+            return minimized;
         }
 
         private static void Run(string command)
