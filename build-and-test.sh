@@ -27,15 +27,18 @@ fi
 
 runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^[^ ]* //')" -path '*xunit.runner.console/2.9.3/tools/net48/xunit.console.exe' | head -n 1)
 log=$(mktemp)
-# The tests run on the stand-in's desktop; its log goes to a file of its own.
-export WIN32STUB_DESKTOP="$PWD/stubs/win32/desktop.txt" WIN32STUB_LOG="${WIN32STUB_LOG:-$(mktemp)}"
+# The tests run on the stand-in's desktop; its log goes to a file of its own, and mouse input
+# reaches it through an input FIFO of its own.
+export WIN32STUB_DESKTOP="$PWD/stubs/win32/desktop.txt" WIN32STUB_LOG="${WIN32STUB_LOG:-$(mktemp)}" WIN32STUB_INPUT="$(mktemp -u)"
 set +e
-xvfb-run -a mono "$runner" tests/Switcher.Tests/bin/Debug/net48/Switcher.Tests.dll -noshadow -parallel none | tee "$log"
+# No test AppDomain: the stand-in's input thread, once it has called a hook of the tests, would
+# keep its unload from ending.
+xvfb-run -a mono "$runner" tests/Switcher.Tests/bin/Debug/net48/Switcher.Tests.dll -noshadow -appdomains denied -parallel none | tee "$log"
 rc=${PIPESTATUS[0]}
 set -e
 total=$(sed -n 's/.*Total: \([0-9]*\).*/\1/p' "$log" | tail -n 1)
 failed=$(sed -n 's/.*Failed: \([0-9]*\).*/\1/p' "$log" | tail -n 1)
 skipped=$(sed -n 's/.*Skipped: \([0-9]*\).*/\1/p' "$log" | tail -n 1)
-rm -f "$log"
+rm -f "$log" "$WIN32STUB_INPUT"
 echo "$(( ${total:-0} - ${failed:-0} - ${skipped:-0} )) passed, ${failed:-0} failed"
 [ "$rc" -eq 0 ] && [ -n "$total" ]

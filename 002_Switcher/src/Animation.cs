@@ -84,7 +84,11 @@ namespace Switcher
 				{
 					_timer.NotifyEndAnimation(this);
 				}
-				EndCore();
+				// A handler that began the animation again has begun the children too.
+				if (_state == State.NotAnimating)
+				{
+					EndCore();
+				}
 			}
 		}
 

@@ -174,11 +174,11 @@ namespace Switcher
                     IntPtr result;
 
                     // The timeout of 50 ms with AbortIfHung keeps a hung application from stalling
-                    // the overview while it is being built.
+                    // the overview while it is being built. The call returns nonzero on success.
                     result = NativeMethods.SendGetMinMaxInfo(_thumbnail.SourceWindowHandle, NativeMethods.WindowMessages.GetMinMaxInfo,
                         IntPtr.Zero, out minMaxInfo, NativeMethods.SendMessageTimeoutFlags.Block | NativeMethods.SendMessageTimeoutFlags.AbortIfHung, 50, out result);
 
-                    if (result == IntPtr.Zero)
+                    if (result != IntPtr.Zero)
                     {
                         windowBounds = new RectangleF(minMaxInfo.MaximumPosition.X, minMaxInfo.MaximumPosition.Y,
                             minMaxInfo.MaximumSize.Width, minMaxInfo.MaximumSize.Height);

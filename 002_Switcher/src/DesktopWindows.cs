@@ -131,6 +131,11 @@ namespace Switcher
                 }
                 _thumbnails = null;
             }
+            if (_screenToWorldTransform != null)
+            {
+                _screenToWorldTransform.Dispose();
+                _screenToWorldTransform = null;
+            }
             _opacityAnimation = null;
             GC.SuppressFinalize(this);
         }

@@ -430,13 +430,14 @@ namespace Switcher
 
         public override bool HandleCommand(Command command)
         {
-            // Handle closing the pane for selection.
+            // Handle closing the pane for selection. With no windows the activators were never set
+            // up. In ClickSelect mode the end command only selects the hovered window.
             if (command.Name.StartsWith("Session.End")
-                && _hoverWindow.Value != -1)
+                && _hoverWindow != null && _hoverWindow.Value != -1)
             {
                 Session.SelectedWindowIndex = _hoverWindow.Value;
                 if (RuntimeSettings.DockViewSelectMode ==
-                    DockViewSelectMode.ClickEnd)
+                    DockViewSelectMode.ClickSelect)
                     return true;
             }
             return base.HandleCommand(command);

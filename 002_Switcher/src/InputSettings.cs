@@ -214,8 +214,7 @@ namespace Switcher
             }
             catch(Exception ex)
             {
-                // A failed save also empties the in-memory bindings, not just the file write.
-                _bindings.Clear();
+                // A failed save leaves the in-memory bindings as they are.
                 throw new InputSettingsException(
                     "Exception while saving input settings", ex);
             }

@@ -52,6 +52,12 @@ namespace Switcher
             {
                base.OnChanging(e);
             }
+            catch
+            {
+               // A throwing handler stops the change, so it counts as cancelled.
+               e.Cancel = true;
+               throw;
+            }
             finally
             {
                // Only a cancelled change lowers the count here; an accepted one keeps it raised

@@ -136,9 +136,12 @@ namespace Switcher
 
             public override void ResetValue(object component)
             {
-                // Resetting is left to the wrapped descriptor. The DefaultValueAttribute is not
-                // applied here.
-                _base.ResetValue(component);
+                // The wrapped descriptor knows no DefaultValueAttribute, so the default is set here.
+                DefaultValueAttribute defaultValue = (DefaultValueAttribute)this.Attributes[typeof(DefaultValueAttribute)];
+                if (defaultValue == null)
+                    _base.ResetValue(component);
+                else
+                    SetValue(component, defaultValue.Value);
             }
 
             public override void SetValue(object component, object value)

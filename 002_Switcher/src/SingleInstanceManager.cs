@@ -89,10 +89,11 @@ namespace Switcher {
 		static IntPtr FindExistingInstance1x() {
 			// Find the process ID
 			ProcessInfo[] allProcesses = ProcessInfo.GetProcesses();
-			// Only the first process named Switcher is used.
+			// Only the first process named Switcher, other than this one, is used.
 			uint existingProcessID = 0;
+			uint currentProcessID = (uint)System.Diagnostics.Process.GetCurrentProcess().Id;
 			foreach (ProcessInfo processInfo in allProcesses) {
-				if (processInfo.ProcessName.Equals("Switcher", StringComparison.OrdinalIgnoreCase)) {
+				if (processInfo.ProcessName.Equals("Switcher", StringComparison.OrdinalIgnoreCase) && processInfo.ProcessID != currentProcessID) {
 					existingProcessID = processInfo.ProcessID;
 					break;
 				}

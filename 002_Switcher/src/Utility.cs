@@ -559,7 +559,7 @@ namespace Switcher
 		{
 			// Bit 24 of the key message lParam marks an extended key.
 			const uint extended = 1 << 24;
-			uint value = unchecked((uint)lParam.ToInt32());
+			uint value = unchecked((uint)lParam.ToInt64());
 			return (value & extended) != 0;
 		}
 

@@ -40,6 +40,27 @@ namespace Switcher.Tests
         }
 
         [Fact]
+        public void AGroupBegunAgainByItsFinishedHandlerRunsItsChildren()
+        {
+            AnimationGroup group = new AnimationGroup();
+            ValueAnimation<double> animation = new ValueAnimation<double>(LinearInterpolator.Method);
+            group.AddChild(animation);
+            int finished = 0;
+            group.AnimationFinished += () =>
+            {
+                if (++finished == 1)
+                    group.Begin();
+            };
+
+            group.Begin();
+            group.Update(0);
+            group.End();
+
+            Assert.True(group.IsAnimating);
+            Assert.True(animation.IsAnimating);
+        }
+
+        [Fact]
         public void ReversingMidwayReturnsFromTheCurrentValueInTheTimeSpent()
         {
             AnimationGroup group = new AnimationGroup();

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using Switcher.Input;
@@ -28,6 +30,65 @@ namespace Switcher.Tests
                 foreach (Control grandChild in All(child))
                     yield return grandChild;
             }
+        }
+
+        private static void Pump(int milliseconds)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (clock.ElapsedMilliseconds < milliseconds)
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void KeyEditorKeepsAModifierLetGoBeforeItsKey()
+        {
+            using (Form form = new Form())
+            {
+                KeyTriggerEditor editor = new KeyTriggerEditor();
+                form.Controls.Add(editor);
+                KeyTrigger trigger = new KeyTrigger(KeyEventType.Down, Keys.F1);
+                editor.Trigger = trigger;
+                form.Show();
+                All(editor).OfType<HotKey>().Single().Focus();
+                Pump(200);
+
+                // Control, K, then Control let go before K; the stand-in hands keybd_event
+                // input to the box's keyboard hook.
+                foreach (var key in new[] { new { Code = Keys.ControlKey, Up = false }, new { Code = Keys.K, Up = false },
+                    new { Code = Keys.ControlKey, Up = true }, new { Code = Keys.K, Up = true } })
+                    NativeMethods.keybd_event((byte)key.Code, 0, key.Up ? NativeMethods.KeyboardInputFlags.KeyUp : NativeMethods.KeyboardInputFlags.None, IntPtr.Zero);
+                Pump(500);
+
+                Assert.Equal(Keys.K | Keys.Control, trigger.Key);
+            }
+        }
+
+        [Fact]
+        public void CategoryListMeasuresARowAgainWhenItsItemIsReplaced()
+        {
+            using (Form form = new Form())
+            {
+                // The settings dialog's category list holds categories and separators.
+                TileListBox list = new TileListBox();
+                form.Controls.Add(list);
+                form.Show();
+                list.Items.Add(new CategoryListItem { Text = "General", Description = "General settings" });
+                list.Items.Add(new CategoryListItem { Text = "Appearance", Description = "Appearance" });
+                ListBox rows = All(list).OfType<ListBox>().Single();
+                int categoryHeight = rows.GetItemHeight(1);
+
+                list.Items[1] = new SeparatorListItem();
+
+                Assert.NotEqual(categoryHeight, rows.GetItemHeight(1));
+            }
+        }
+
+        [Fact]
+        public void ErrorDialogTextForTheClipboardHoldsItsContent()
+        {
+            TaskDialog dialog = new TaskDialog { Title = "Switcher", MainInstruction = "Unable to load", Content = "The defaults are used." };
+
+            Assert.Contains("[Content]" + Environment.NewLine + "The defaults are used.", dialog.GetText());
         }
 
         [Fact]

@@ -32,5 +32,21 @@ namespace Switcher.Tests
 
             Assert.Equal(3, value.Value);
         }
+
+        [Fact]
+        public void NonRecursiveValueTakesChangesAgainAfterAHandlerThrew()
+        {
+            NonRecursiveObservableValue<int> value = new NonRecursiveObservableValue<int>(0);
+            value.Changing += e =>
+            {
+                if (e.NewValue < 0)
+                    throw new System.ArgumentOutOfRangeException("e");
+            };
+
+            Assert.Throws<System.ArgumentOutOfRangeException>(() => value.Value = -1);
+            value.Value = 4;
+
+            Assert.Equal(4, value.Value);
+        }
     }
 }

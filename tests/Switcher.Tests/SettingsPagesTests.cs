@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Switcher.Configuration;
@@ -62,13 +63,17 @@ namespace Switcher.Tests
             double duration = settings.AnimationTransitionDuration;
             double zoom = settings.WindowSelectedZoom;
             ContentAlignment alignment = settings.SearchWindowAlignment;
+            double dockSize = settings.DockViewDockSize;
             ScreenEdge otherEdge = edge == ScreenEdge.Left ? ScreenEdge.Right : ScreenEdge.Left;
             ContentAlignment otherAlignment = alignment == ContentAlignment.BottomRight ? ContentAlignment.TopLeft : ContentAlignment.BottomRight;
 
             try
             {
+                // A dock as high as the screen shows as 100 percent.
+                settings.SetValue(SwitcherSettingKey.DockViewDockSize, 1.0, SettingSaveMode.Dirty);
                 using (AppearanceSettingsEditor page = CreatePage<AppearanceSettingsEditor>())
                 {
+                    Assert.Equal(100, Find<TrackBar>(page, "_dockSizeTrackBar").Value);
                     Find<TrackBar>(page, "_desktopOpacityTrackBar").Value = 35;
                     Find<ComboBox>(page, "_dockEdgeComboBox").SelectedValue = otherEdge;
                     Find<NumericUpDown>(page, "_transitionDurationUpDown").Value = 750;
@@ -89,6 +94,26 @@ namespace Switcher.Tests
                 settings.SetValue(SwitcherSettingKey.AnimationTransitionDuration, duration, SettingSaveMode.Dirty);
                 settings.SetValue(SwitcherSettingKey.WindowSelectedZoom, zoom, SettingSaveMode.Dirty);
                 settings.SetValue(SwitcherSettingKey.SearchWindowAlignment, alignment, SettingSaveMode.Dirty);
+                settings.SetValue(SwitcherSettingKey.DockViewDockSize, dockSize, SettingSaveMode.Dirty);
+            }
+        }
+
+        [Fact]
+        public void AdvancedPageResetsAChangedSettingToItsDefault()
+        {
+            using (CreatePage<AdvancedSettingsEditor>())
+            {
+                // The page's grid resets a property through the descriptor that its provider
+                // gives the settings class.
+                Switcher.Properties.Settings settings = new Switcher.Properties.Settings();
+                PropertyDescriptor zoom = TypeDescriptor.GetProperties(settings)["WindowSelectedZoom"];
+                zoom.SetValue(settings, 1.5);
+                Assert.True(zoom.CanResetValue(settings));
+
+                zoom.ResetValue(settings);
+
+                Assert.Equal(1.1, settings.WindowSelectedZoom);
+                Assert.False(zoom.CanResetValue(settings));
             }
         }
 

@@ -1,5 +1,7 @@
+using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using Switcher.Configuration;
 using Switcher.Input;
 using Switcher.UI.Controls;
@@ -62,6 +64,25 @@ namespace Switcher.Tests
             Assert.Equal(Keys.W | Keys.Shift | Utility.WindowsModifier, ((KeyTrigger)loaded[0].Trigger).Key);
             Assert.Equal(MouseButtons.Middle, ((ScreenMouseTrigger)loaded[1].Trigger).Button);
             Assert.Equal(WindowMouseRegion.Background, ((WindowMouseTrigger)loaded[2].Trigger).Region);
+        }
+
+        public class Holder<T>
+        {
+            public ArrayList Items { get; set; }
+        }
+
+        [Fact]
+        public void XmlLoaderReadsBackTheChildElementOfAGenericObjectsProperty()
+        {
+            // A value with no string form is saved as a child element named after the type.
+            XmlLoader loader = new XmlLoader(new XmlDocument(), "urn:switcher-tests");
+            loader.AddNamespace("System.Collections");
+            XmlElement element = loader.Save(new Holder<int> { Items = new ArrayList() });
+            Holder<int> loaded = new Holder<int>();
+
+            loader.Load(element, loaded);
+
+            Assert.NotNull(loaded.Items);
         }
 
         [Fact]

@@ -73,9 +73,12 @@ namespace Switcher.Animation
                     _timer.NotifyEndAnimation(this);
                 }
                 // Raised before EndCore, so this node's handlers run before its children are
-                // ended.
+                // ended. A handler that began this animation again has begun the children too.
                 OnAnimationFinished();
-                EndCore();
+                if (_state == State.NotAnimating)
+                {
+                    EndCore();
+                }
             }
         }
 

@@ -238,7 +238,12 @@ namespace Switcher.Configuration
 
             public override void ResetValue(object component)
             {
-                _base.ResetValue(component);
+                // The wrapped descriptor knows no DefaultValueAttribute, so the default is set here.
+                var defaultValueAttribute = (DefaultValueAttribute)this.Attributes[typeof(DefaultValueAttribute)];
+                if (defaultValueAttribute == null)
+                    _base.ResetValue(component);
+                else
+                    SetValue(component, defaultValueAttribute.Value);
             }
 
             public override void SetValue(object component, object value)

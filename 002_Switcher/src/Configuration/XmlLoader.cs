@@ -229,10 +229,10 @@ namespace Switcher.Configuration {
                     property.SetValue(obj, ovalue, null);
                 }
                 else {
-                    // Get the element matching the format 'Type-Name.PropertyName'
-                    // and get its first child element
+                    // Get the element matching the format 'Type-Name.PropertyName', named as
+                    // SaveObject names it, and get its first child element
                     XmlElement propertyElement = (XmlElement)element.SelectSingleNode(
-                        "ns:" + type.Name + "." + property.Name, _nsmanager);
+                        "ns:" + GetElementNameFromType(type) + "." + property.Name, _nsmanager);
                     // A missing property element leaves the property at the value the constructor
                     // gave it.
                     if (propertyElement == null) continue;

@@ -43,9 +43,10 @@ namespace Switcher.Input
 			if (source == null)
 				throw new ArgumentNullException("source");
 			
-			// Execute command handlers
-			if (_executed != null)
-				_executed(source);
+			// Execute command handlers, read once so a handler removed meanwhile cannot leave null
+			Action<CommandSource> executed = _executed;
+			if (executed != null)
+				executed(source);
 		}
 		
 		/// <summary>

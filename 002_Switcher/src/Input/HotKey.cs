@@ -82,8 +82,8 @@ namespace Switcher.Input {
                     if (!_editing)
                         BeginEditing();
 
-                    // Modifiers are read again on every event, so a released modifier drops out of
-                    // the pending combination.
+                    // Modifiers are read again on every press, so a modifier released before this
+                    // press drops out of the pending combination.
                     _editingModifiers = (key & (Keys.Shift | Keys.Control | Keys.Alt | (Keys)(1 << 22)));
 
                     if (!isModifier)
@@ -95,7 +95,10 @@ namespace Switcher.Input {
                 case KeyEventType.Up:
                 {
                     if (_editing) {
-                        _editingModifiers = (key & (Keys.Shift | Keys.Control | Keys.Alt | (Keys)(1 << 22)));
+                        // Once a key is pending, a modifier released before it stays in the
+                        // combination.
+                        if (_editingKey == Keys.None)
+                            _editingModifiers = (key & (Keys.Shift | Keys.Control | Keys.Alt | (Keys)(1 << 22)));
 
                         // Once every key has been released with nothing pending, editing ends,
                         // which sets Key to None.
@@ -233,7 +236,9 @@ namespace Switcher.Input {
             if (_editing)
                 EndEditing();
 
-            _hook.Stop();
+            // Dispose releases the hook before the window goes, and focus is lost after that.
+            if (_hook != null)
+                _hook.Stop();
         }
 
         private KeyInputHook _hook = new KeyInputHook();

@@ -382,7 +382,8 @@ namespace Switcher.Input
                     // Otherwise, remove the value from the list.
                     if (comboBoxIndex == this._monitorComboBox.SelectedIndex)
                     {
-                        monitorValueExists = true;
+                        // The selected item may still be an earlier disconnected monitor.
+                        monitorValueExists = ((MonitorComboBoxItem)this._monitorComboBox.Items[comboBoxIndex]).Value == this._monitorValue.Value;
                         comboBoxIndex++;
                     }
                     else

@@ -538,7 +538,9 @@ namespace Switcher.Input {
 		}
 
 		private void _listBox_DrawItem(object sender, DrawItemEventArgs e) {
-			this.DrawListItem(e.Graphics, e.Index, e.Bounds);
+			// An empty list box draws its focus with index -1.
+			if (e.Index >= 0)
+				this.DrawListItem(e.Graphics, e.Index, e.Bounds);
 		}
 
 		void _listBox_MouseMove(object sender, MouseEventArgs e) {

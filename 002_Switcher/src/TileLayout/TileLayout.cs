@@ -199,8 +199,7 @@ namespace Switcher.TileLayout {
       VerifyNotSet();
       _index        = index;
       _bounds       = definition.Bounds;
-      // Minimized is always reset to false here, whatever the definition says.
-      _minimized    = false;
+      _minimized    = definition.Minimized;
       _color        = definition.Color;
       _sortingIndex = definition.SortingIndex;
       _textCallback = definition.TextCallback;
@@ -224,10 +223,11 @@ namespace Switcher.TileLayout {
       }
       // Reading Text here may invoke the text callback.
       if (Text != null) {
-        StringFormat format = new StringFormat();
-        format.Alignment     = StringAlignment.Near;
-        format.LineAlignment = StringAlignment.Near;
-        graphics.DrawString(Text, SystemFonts.DialogFont, Brushes.Black, bounds, format);
+        using (StringFormat format = new StringFormat()) {
+          format.Alignment     = StringAlignment.Near;
+          format.LineAlignment = StringAlignment.Near;
+          graphics.DrawString(Text, SystemFonts.DialogFont, Brushes.Black, bounds, format);
+        }
       }
     }
 

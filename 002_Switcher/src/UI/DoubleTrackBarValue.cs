@@ -25,7 +25,7 @@ namespace Switcher.UI
 		/// <param name="control">The TrackBar.</param>
 		public DoubleTrackBarValue(TrackBar control,
 			double transformToControlScale, double transformToControlOffset)
-			: base(control.Value)
+			: base((control.Value - transformToControlOffset) / transformToControlScale)
 		{
 			this._control = control;
 			this._transformToControlScale = transformToControlScale;

@@ -43,13 +43,15 @@ namespace Switcher.UI
 			this._control = control;
 			this._control.Click += (a, b) =>
 			{
-				FontDialog dialog = new FontDialog();
-				// Opens the dialog on the current font; Value is only replaced when the user
-				// confirms with OK.
-				dialog.Font = Value;
-				if (dialog.ShowDialog() == DialogResult.OK)
+				using (FontDialog dialog = new FontDialog())
 				{
-					Value = dialog.Font;
+					// Opens the dialog on the current font; Value is only replaced when the user
+					// confirms with OK.
+					dialog.Font = Value;
+					if (dialog.ShowDialog() == DialogResult.OK)
+					{
+						Value = dialog.Font;
+					}
 				}
 			};
 		}

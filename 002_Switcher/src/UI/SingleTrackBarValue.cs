@@ -15,7 +15,7 @@ namespace Switcher.UI
         }
 
         public SingleTrackBarValue(TrackBar control, Single transformToControlScale, Single transformToControlOffset):
-            base((Single)control.Value)
+            base((control.Value - transformToControlOffset) / transformToControlScale)
         {
             _control = control;
             _transformToControlScale = transformToControlScale;

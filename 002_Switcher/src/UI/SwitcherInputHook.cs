@@ -214,8 +214,11 @@ namespace Switcher.UI
                             e.Handled = true;
                         }
                         if (StartSwitcher(binding.Command)) {
+                            // A mouse binding never ends the session on a key release.
+                            _endSessionOnUp = false;
+                            // The release of the button whose press started the session is eaten.
                             ScreenMouseTrigger screenMouseTrigger = binding.Trigger as ScreenMouseTrigger;
-                            if ((screenMouseTrigger != null) && (screenMouseTrigger.EventType == MouseEventType.Up)) {
+                            if ((screenMouseTrigger != null) && (screenMouseTrigger.EventType == MouseEventType.Down)) {
                                 _eatMouseUp = true;
                             }
                             binding.Command.Execute(InputCommandSources.Mouse);

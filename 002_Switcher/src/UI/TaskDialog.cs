@@ -158,8 +158,8 @@ namespace Switcher.UI
         /// <returns>Whole dialog text</returns>
         public string GetText()
         {
-            // Only the title, main instruction, expanded information and footer are written, each
-            // under a bracketed header and followed by a blank line. Null texts add no section.
+            // The title, main instruction, content, expanded information and footer are written,
+            // each under a bracketed header and followed by a blank line. Null texts add no section.
             StringBuilder txt = new StringBuilder();
 
             if (Title != null)
@@ -176,6 +176,15 @@ namespace Switcher.UI
                 txt.Append("[Main Instruction]");
                 txt.AppendLine();
                 txt.Append(MainInstruction);
+                txt.AppendLine();
+                txt.AppendLine();
+            }
+
+            if (Content != null)
+            {
+                txt.Append("[Content]");
+                txt.AppendLine();
+                txt.Append(Content);
                 txt.AppendLine();
                 txt.AppendLine();
             }

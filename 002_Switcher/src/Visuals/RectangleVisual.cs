@@ -68,7 +68,7 @@ namespace Switcher.Visuals
             get { return this._radius; }
             set
             {
-                if (this._radius < 0)
+                if (value < 0)
                     throw new ArgumentOutOfRangeException("value");
                 this._radius = value;
             }

@@ -58,12 +58,15 @@ namespace Switcher.Visuals
             // whole area the pen can paint.
             RectangleF strokeBounds = GetStrokeBounds(fillBounds);
 
-            // create a brush even for solid fills
-            return new Pen(this.Fill.CreateBrush(strokeBounds), this.Thickness)
+            // create a brush even for solid fills; the pen keeps a copy of it
+            using (Brush brush = this.Fill.CreateBrush(strokeBounds))
             {
-                DashStyle = this.DashStyle,
-                DashCap = this.DashCap
-            };
+                return new Pen(brush, this.Thickness)
+                {
+                    DashStyle = this.DashStyle,
+                    DashCap = this.DashCap
+                };
+            }
         }
 
         /// <summary>

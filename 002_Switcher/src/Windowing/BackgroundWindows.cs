@@ -186,14 +186,15 @@ namespace Switcher.Windowing {
     /// </summary>
     /// <param name="disposing">Whether the call is from Dispose.</param>
     private void Dispose(bool disposing) {
-      if (_thumbnails != null) {
+      // The finalizer leaves the thumbnails and the matrix to their own finalizers.
+      if (disposing && _thumbnails != null) {
         for (int i = 0; i < _thumbnails.Length; i++) {
           // The thumbnails belong to this object and are disposed with it.
           _thumbnails[i].Dispose();
         }
         _thumbnails = null;
       }
-      if (_screenToWorldTransform != null) {
+      if (disposing && _screenToWorldTransform != null) {
         _screenToWorldTransform.Dispose();
         _screenToWorldTransform = null;
       }

@@ -273,9 +273,10 @@ namespace Switcher.Windowing
                 {
                     RectangleF rect = windowBounds[i];
 
+                    // Offsets are taken from the strip's origin, which snapping may move off 0,0.
                     transformedBounds[i] = new RectangleF(
-                        rect.X * ratioX + bx,
-                        rect.Y * ratioY + by,
+                        (rect.X - totalWindowBounds.X) * ratioX + bx,
+                        (rect.Y - totalWindowBounds.Y) * ratioY + by,
                         rect.Width * ratioX,
                         rect.Height * ratioY);
                 }
@@ -612,7 +613,8 @@ namespace Switcher.Windowing
                     _window = null;
                 }
 
-                if (_overlay != null)
+                // The finalizer leaves the overlay, which belongs to the UI thread.
+                if (disposing && _overlay != null)
                 {
                     _overlay.Dispose();
                     _overlay = null;
@@ -842,11 +844,11 @@ namespace Switcher.Windowing
 
         public override bool HandleCommand(Input.Command command)
         {
-            // In ClickEnd mode, an end command while hovering a window other than the shown one
+            // In ClickSelect mode, an end command while hovering a window other than the shown one
             // selects that window and is consumed instead of ending the session. Any command name
             // with this prefix matches.
             if (command.Name.StartsWith("Session.End") &&
-                RuntimeSettings.Application.DockViewSelectMode == DockViewSelectMode.ClickEnd &&
+                RuntimeSettings.Application.DockViewSelectMode == DockViewSelectMode.ClickSelect &&
                 _hoverWindow.Value != -1 && _hoverWindow.Value != _contentWindow.Value)
             {
                 Session.SelectedWindowIndex = _hoverWindow.Value;
@@ -861,8 +863,9 @@ namespace Switcher.Windowing
             Session.Background.AnimationFinished -= Background_AnimationFinished;
             Session.WindowInteractionChanged -= Session_WindowInteractionChanged;
 
-            // Null when BeginTransitionCore never ran.
-            if (_windows != null)
+            // Null when BeginTransitionCore never ran. The finalizer leaves the windows, whose
+            // overlays belong to the UI thread.
+            if (disposing && _windows != null)
             {
                 int count = _windows.Count;
                 for (int i = 0; i < count; i++)

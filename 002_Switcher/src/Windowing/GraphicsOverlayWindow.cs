@@ -128,12 +128,13 @@ namespace Switcher.Windowing
                 // painted on the next visible update.
                 if (_dirtyContent && (opacity > 0))
                 {
+                    // Painted first: a paint that throws leaves the flag set and pins nothing.
+                    PaintToDC(out hdcDestination, out hBitmap, out hOldBitmap);
+
                     _dirtyContent = false;
 
                     handleSourceSize = GCHandle.Alloc(bounds.Size, GCHandleType.Pinned);
                     handleSourceLocation = GCHandle.Alloc(new Point(0, 0), GCHandleType.Pinned);
-
-                    PaintToDC(out hdcDestination, out hBitmap, out hOldBitmap);
                 }
 
                 // Without a source DC, size and point, UpdateLayeredWindow only moves the layer

@@ -42,7 +42,9 @@ namespace Switcher.Windowing
                 int gridHeight = (int)Math.Ceiling(gridSquareSize);
                 int gridWidth = (int)Math.Ceiling(gridWidthF);
 
-                if (gridWidthF / gridSquareSize > aspectRatio)
+                // A column is tried when rounding the width up made the grid wider than the screen's
+                // shape, else a row.
+                if (gridWidth / gridSquareSize > aspectRatio)
                 {
                     // A column or row is dropped only if the smaller grid still holds every
                     // window. For 5 windows, neither 2×2 nor 1×3 fits, so 2×3 stays.

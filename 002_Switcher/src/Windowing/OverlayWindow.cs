@@ -25,6 +25,7 @@ namespace Switcher.Windowing
         private double _opacity = 1.0;
         private bool _ownerMouseForwarding;
         private IWin32Window _createOnVisibleOwner;
+        private bool _closing;
 
         protected OverlayWindow()
         {
@@ -127,7 +128,10 @@ namespace Switcher.Windowing
         {
             this.VerifyNotDisposed();
 
+            // Marked, so the form lets this close through instead of taking it for a user's.
+            _closing = true;
             _form.Close();
+            _closing = false;
         }
 
         public bool Visible
@@ -163,6 +167,12 @@ namespace Switcher.Windowing
                     {
                         // update form if handle has been created
                         _form.Visible = value;
+                        // Bounds and opacity set while hidden were only stored.
+                        if (value)
+                        {
+                            this.UpdateBounds();
+                            this.UpdateOpacity();
+                        }
                     }
                 }
             }
@@ -260,11 +270,12 @@ namespace Switcher.Windowing
 
         /// <summary>
         /// Setting _form to null marks the object as disposed, so a second call does nothing and
-        /// every public member throws ObjectDisposedException afterwards.
+        /// every public member throws ObjectDisposedException afterwards. The finalizer leaves the
+        /// form to its own thread and finalizer.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
-            if (_form != null)
+            if (disposing && _form != null)
             {
                 _form.Dispose();
                 _form = null;
@@ -518,9 +529,10 @@ namespace Switcher.Windowing
 
             protected override void OnFormClosing(FormClosingEventArgs e)
             {
-                // Only closes with reason UserClosing are cancelled. Other reasons, such as the
-                // owner closing or Windows shutting down, still close the form.
-                if (e.CloseReason == CloseReason.UserClosing)
+                // Only closes with reason UserClosing are cancelled, unless OverlayWindow.Close
+                // asked for it. Other reasons, such as the owner closing or Windows shutting down,
+                // still close the form.
+                if (e.CloseReason == CloseReason.UserClosing && !_owner._closing)
                 {
                     e.Cancel = true;
                 }

@@ -110,8 +110,9 @@ namespace Switcher.Windowing
 
             /// <summary>
             /// A selection that arrives while the tile is still moving in is held as ToSelected and
-            /// applied when the animation finishes. Requests the table does not allow, such as
-            /// selecting a Background window, are dropped.
+            /// applied when the animation finishes; a deselection then goes back to ToNormal.
+            /// Requests the table does not allow, such as selecting a Background window, are
+            /// dropped.
             /// </summary>
             public void Select(bool select)
             {
@@ -123,7 +124,9 @@ namespace Switcher.Windowing
                 }
                 else
                 {
-                    Transition(WindowState.Normal);
+                    Transition(_state == WindowState.ToSelected
+                        ? WindowState.ToNormal
+                        : WindowState.Normal);
                 }
             }
 
@@ -207,6 +210,8 @@ namespace Switcher.Windowing
 
                     s_transitions.Add(
                         WindowState.ToSelected, WindowState.Selected);
+                    s_transitions.Add(
+                        WindowState.ToSelected, WindowState.ToNormal);
                     s_transitions.Add(
                         WindowState.ToSelected, WindowState.Reset);
 
@@ -323,7 +328,8 @@ namespace Switcher.Windowing
                         new Action(_window_AnimationFinished);
                     _window = null;
                 }
-                if (_overlay != null)
+                // The finalizer leaves the overlay, which belongs to the UI thread.
+                if (disposing && _overlay != null)
                 {
                     _overlay.Dispose();
                     _overlay = null;
@@ -832,13 +838,14 @@ namespace Switcher.Windowing
         protected override void Dispose(bool disposing)
         {
             // Removing a handler that was never attached has no effect, and _windows is checked
-            // for null. This therefore also runs when BeginTransitionCore never did.
+            // for null. This therefore also runs when BeginTransitionCore never did. The finalizer
+            // leaves the windows, whose overlays belong to the UI thread.
             Session.Background.AnimationFinished -=
                 new Action(Background_AnimationFinished);
             Session.WindowInteractionChanged -=
                 new Action(Session_WindowInteractionChanged);
 
-            if (_windows != null)
+            if (disposing && _windows != null)
             {
                 for (int i = 0; i < _windows.Count; i++)
                     _windows[i].Dispose();

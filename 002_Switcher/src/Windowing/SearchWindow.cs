@@ -443,20 +443,21 @@ namespace Switcher.Windowing
 
         private void Dispose(Boolean disposing)
         {
-            // Each field is nulled after disposal, so later calls skip what is already released.
-            if (_overlay != null)
+            // Each field is nulled after disposal, so later calls skip what is already released. The
+            // finalizer leaves the controls, which belong to the UI thread.
+            if (disposing && _overlay != null)
             {
                 _overlay.Dispose();
                 _overlay = null;
             }
 
-            if (_queryTextBox != null)
+            if (disposing && _queryTextBox != null)
             {
                 _queryTextBox.Dispose();
                 _queryTextBox = null;
             }
 
-            if (_searchButton != null)
+            if (disposing && _searchButton != null)
             {
                 _searchButton.Dispose();
                 _searchButton = null;

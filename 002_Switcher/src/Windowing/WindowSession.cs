@@ -106,7 +106,8 @@ namespace Switcher.Windowing {
         /// Finalizes an instance of the WindowSession class.
         /// </summary>
         ~WindowSession() {
-            // Runs the same cleanup as Close, including raising Closed and saving settings.
+            // Does nothing: raising Closed, saving settings and closing views belong to the UI
+            // thread, and the managed objects have finalizers of their own.
             this.Dispose(false);
         }
 
@@ -724,7 +725,7 @@ namespace Switcher.Windowing {
         }
 
         private void Dispose(bool disposing) {
-            if(_closing == false) {
+            if(disposing && _closing == false) {
                 // This is set first so that a Closed handler calling Close or Dispose again
                 // returns at once instead of tearing down twice.
                 _closing = true;

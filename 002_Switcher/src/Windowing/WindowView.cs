@@ -346,15 +346,16 @@ namespace Switcher.Windowing
         protected virtual void Dispose(bool disposing)
         {
             // Clear goes through the collection's ClearItems override, which disposes each overlay
-            // before the list is emptied.
-            if (_overlays != null)
+            // before the list is emptied. The finalizer leaves the overlays and animations alone:
+            // they belong to the UI thread.
+            if (disposing && _overlays != null)
             {
                 _overlays.Clear();
                 _overlays = null;
             }
             _session = null;
             // The null checks make a second Dispose or Close call do nothing here.
-            if (_animation != null)
+            if (disposing && _animation != null)
             {
                 _animation.ClearChildren();
                 _animation = null;

@@ -23,7 +23,7 @@ namespace Switcher.Windowing
             // IsSubclassOf is false for WindowView itself, so only derived types are accepted.
             if (!type.IsSubclassOf(typeof(WindowView)))
             {
-                throw new ArgumentNullException("type");
+                throw new ArgumentException("type");
             }
 
             _type = type;

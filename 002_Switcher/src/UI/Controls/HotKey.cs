@@ -119,7 +119,10 @@ namespace Switcher.UI.Controls
 				case KeyEventType.Up:
 					if (_editing)
 					{
-						_editingModifiers = (key & Utility.ModifierKeys);
+						// Once a key is pending, a modifier released before it stays in the
+						// combination.
+						if (_editingKey == Keys.None)
+							_editingModifiers = (key & Utility.ModifierKeys);
 
 						// Releasing everything with nothing captured ends the edit with Key set to
 						// None.
@@ -287,7 +290,9 @@ namespace Switcher.UI.Controls
 			if (_editing)
 				EndEditing();
 
-			_hook.Stop();
+			// Dispose releases the hook before the window goes, and focus is lost after that.
+			if (_hook != null)
+				_hook.Stop();
 		}
 
 		/// <summary>

@@ -71,8 +71,9 @@ namespace Switcher.UI.Controls
                 this[index].SetOwner(null);
                 item.SetOwner(_owner);
 
-                _owner.SetItem(index, item);
+                // Base set runs first so the owner's MeasureItem finds the new item.
                 base.SetItem(index, item);
+                _owner.SetItem(index, item);
             }
         }
 
@@ -390,7 +391,9 @@ namespace Switcher.UI.Controls
 
         private void _listBox_DrawItem(object sender, DrawItemEventArgs e)
         {
-            DrawListItem(e.Graphics, e.Index, e.Bounds);
+            // An empty list box draws its focus with index -1.
+            if (e.Index >= 0)
+                DrawListItem(e.Graphics, e.Index, e.Bounds);
         }
 
         private void _listBox_MouseMove(object sender, MouseEventArgs e)

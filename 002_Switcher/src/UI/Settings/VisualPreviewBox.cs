@@ -58,6 +58,7 @@ namespace Switcher.UI.Settings
 
             this.Disposed += delegate(Object o, EventArgs e)
             {
+                _contextMenu.Dispose();
                 for (int y = 0; y < _previewWindowBitmaps.GetLength(0); y++)
                 {
                     for (int x = 0; x < _previewWindowBitmaps.GetLength(1); x++)

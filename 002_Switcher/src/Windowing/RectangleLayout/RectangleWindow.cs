@@ -67,11 +67,13 @@ namespace Switcher.Windowing.RectangleLayout
 
             if (Text != null)
             {
-                StringFormat format = new StringFormat();
-                format.Alignment = StringAlignment.Near;
-                format.LineAlignment = StringAlignment.Near;
+                using (StringFormat format = new StringFormat())
+                {
+                    format.Alignment = StringAlignment.Near;
+                    format.LineAlignment = StringAlignment.Near;
 
-                graphics.DrawString(Text, SystemFonts.DialogFont, Brushes.Black, transformedBounds, format);
+                    graphics.DrawString(Text, SystemFonts.DialogFont, Brushes.Black, transformedBounds, format);
+                }
             }
         }
 
