@@ -78,12 +78,15 @@ namespace Switcher
 
 			if (oldState != State.NotAnimating)
 			{
-				OnAnimationFinished(EventArgs.Empty);
-
+				// The timer is told first: a handler may close the session, which takes this node
+				// off the timer.
 				if (_timer != null)
 				{
 					_timer.NotifyEndAnimation(this);
 				}
+
+				OnAnimationFinished(EventArgs.Empty);
+
 				// A handler that began the animation again has begun the children too.
 				if (_state == State.NotAnimating)
 				{

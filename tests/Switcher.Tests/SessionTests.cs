@@ -156,6 +156,42 @@ namespace Switcher.Tests
             }
         }
 
+        [Fact]
+        public void TheLastSessionsFiltersComeBackOnlyWhileTheyAreRemembered()
+        {
+            SwitcherSettings settings = RuntimeSettings.Application;
+            bool remember = settings.FilterRememberLastSession;
+            settings.SetValue(SwitcherSettingKey.FilterRememberLastSession, true, SettingSaveMode.Dirty);
+            try
+            {
+                manager.BeginSession();
+                Run("Filter.ToggleExcludeMinimized");
+                End(manager.GetCurrentSession());
+                Assert.True(NextSessionBeginsExcludingMinimized());
+
+                settings.SetValue(SwitcherSettingKey.FilterRememberLastSession, false, SettingSaveMode.Dirty);
+                Assert.False(NextSessionBeginsExcludingMinimized());
+            }
+            finally
+            {
+                // A session that ends with no filters while they are remembered clears them.
+                settings.SetValue(SwitcherSettingKey.FilterRememberLastSession, true, SettingSaveMode.Dirty);
+                manager.BeginSession();
+                Run("Filter.Clear");
+                End(manager.GetCurrentSession());
+                settings.SetValue(SwitcherSettingKey.FilterRememberLastSession, remember, SettingSaveMode.Dirty);
+            }
+        }
+
+        private bool NextSessionBeginsExcludingMinimized()
+        {
+            manager.BeginSession();
+            WindowSession session = manager.GetCurrentSession();
+            bool excluding = session.WindowFilters.Contains(typeof(ExcludeMinimizedFilter));
+            End(session);
+            return excluding;
+        }
+
         // The hooks get the stand-in's input: keys through keybd_event, mouse lines through its
         // input FIFO (WIN32STUB_INPUT, set by the build command).
         [Fact]
@@ -174,26 +210,32 @@ namespace Switcher.Tests
             {
                 using (new SwitcherInputHook(manager))
                 {
-                    Key(Keys.F7, false);
-                    Pump(() => !manager.SessionActive, 5000);
-                    Assert.True(manager.SessionActive);
-                    Run("View.BeginTile");
-                    Key(Keys.F7, true);
-                    Pump(() => manager.SessionActive, 5000);
-                    Assert.False(manager.SessionActive);
+                    // A session that F7 began ends when F7 is let go; one that a middle click or
+                    // the tray's Switch item began then does not end on a key's release.
+                    foreach (Action start in new Action[] { () => Input("mouse down middle 640 512\nmouse up middle 640 512\n"), manager.BeginSession })
+                    {
+                        Key(Keys.F7, false);
+                        Pump(() => !manager.SessionActive, 5000);
+                        Assert.True(manager.SessionActive);
+                        Run("View.BeginTile");
+                        Key(Keys.F7, true);
+                        Pump(() => manager.SessionActive, 5000);
+                        Assert.False(manager.SessionActive);
 
-                    Input("mouse down middle 640 512\nmouse up middle 640 512\n");
-                    Pump(() => !manager.SessionActive, 5000);
-                    Assert.True(manager.SessionActive);
-                    Key(Keys.F8, false);
-                    Key(Keys.F8, true);
-                    Pump(() => true, 500);
-                    Assert.True(manager.SessionActive);
+                        start();
+                        Pump(() => !manager.SessionActive, 5000);
+                        Assert.True(manager.SessionActive);
+                        Key(Keys.F8, false);
+                        Key(Keys.F8, true);
+                        Pump(() => true, 500);
+                        Assert.True(manager.SessionActive);
 
-                    // The release of a later click is not eaten: the button is up again.
-                    Input("mouse down middle 640 512\nmouse up middle 640 512\n");
-                    Pump(() => true, 500);
-                    Assert.Equal(0, NativeMethods.GetKeyState(Keys.MButton) & 0x8000);
+                        // The release of a later click is not eaten: the button is up again.
+                        Input("mouse down middle 640 512\nmouse up middle 640 512\n");
+                        Pump(() => true, 500);
+                        Assert.Equal(0, NativeMethods.GetKeyState(Keys.MButton) & 0x8000);
+                        End(manager.GetCurrentSession());
+                    }
                 }
             }
             finally

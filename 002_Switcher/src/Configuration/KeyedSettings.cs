@@ -124,6 +124,9 @@ namespace Switcher.Configuration {
         /// <summary>Load default settings without saving around current settings.</summary>
         public void LoadDefaults() {
             _baseSettings.Reset();
+            // Reset makes FirstStart true again; the next start would then upgrade the settings of
+            // an earlier version over these. The false value is held in memory until Save.
+            _baseSettings[NameFromKey(_firstStartKey)] = false;
             // Reset writes the defaults to storage, yet the instance is still marked dirty so the
             // UI treats the change as unsaved.
             _dirty = true;

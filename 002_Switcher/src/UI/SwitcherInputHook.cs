@@ -31,6 +31,9 @@ namespace Switcher.UI
 
             _keyHook.KeyEvent += _keyHook_KeyEvent;
             _mouseHook.MouseEvent += _mouseHook_MouseEvent;
+            // A session begun by the mouse or the tray does not end on a key release; a key
+            // trigger that asks for it sets this after the session has begun.
+            _manager.SessionBegin += () => _endSessionOnUp = false;
 
             UpdateBindings();
         }
@@ -214,8 +217,6 @@ namespace Switcher.UI
                             e.Handled = true;
                         }
                         if (StartSwitcher(binding.Command)) {
-                            // A mouse binding never ends the session on a key release.
-                            _endSessionOnUp = false;
                             // The release of the button whose press started the session is eaten.
                             ScreenMouseTrigger screenMouseTrigger = binding.Trigger as ScreenMouseTrigger;
                             if ((screenMouseTrigger != null) && (screenMouseTrigger.EventType == MouseEventType.Down)) {

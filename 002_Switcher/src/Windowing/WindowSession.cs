@@ -163,9 +163,11 @@ namespace Switcher.Windowing {
         }
 
         private void SetupFilters() {
-            // Global filters go in first, then the session filters stored by SaveSessionSettings.
+            // Global filters go in first, then the session filters stored by SaveSessionSettings
+            // while the last session's filters are remembered.
             RuntimeSettings.Filter.Global.CopyTo(_filters);
-            RuntimeSettings.Filter.Session.CopyTo(_filters);
+            if(RuntimeSettings.Application.FilterRememberLastSession == true)
+                RuntimeSettings.Filter.Session.CopyTo(_filters);
 
             UpdateFilters();
         }
