@@ -41,12 +41,11 @@ namespace Switcher
             ApplicationWindow window;
 
             Session.HitTest(pt, out windowIndex, out window);
-            // The window shown in the content area, or still leaving it, is no hover: the hover
-            // activator would refuse it and keep the window hovered before.
-            if (windowIndex == _contentWindow.Value
-                || (windowIndex == _oldContentAnimatingWindow && windowIndex != -1))
-                windowIndex = -1;
             _hoverWindow.Value = windowIndex;
+            // A window that the hover activator refuses is no hover either, so the window hovered
+            // before is let go.
+            if (_hoverWindow.Value != windowIndex)
+                _hoverWindow.Value = -1;
         }
 
         /// <summary>

@@ -172,9 +172,8 @@ namespace Switcher.UI
                     case InputTriggerEventResult.Execute:
                         e.Handled = true;
                         if (StartSwitcher(binding.Command)) {
-                            // Reset first so that a value from an earlier session is not carried
-                            // over when the trigger is not a KeyTrigger.
-                            _endSessionOnUp = false;
+                            // The session's begin has cleared the flag, which stays clear when
+                            // the trigger is not a KeyTrigger.
                             KeyTrigger keyTrigger = binding.Trigger as KeyTrigger;
                             if (keyTrigger != null) {
                                 _endSessionOnUp = keyTrigger.EndSessionOnUp;
