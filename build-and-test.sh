@@ -14,7 +14,7 @@ if [ -n "$need" ]; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y -q $need
 fi
 
-dotnet build 001_Donate/Donate.csproj -nologo -v q
+dotnet build Donate/Donate.csproj -nologo -v q
 dotnet build tests/Switcher.Tests/Switcher.Tests.csproj -nologo -v q
 if [ -f stubs/win32/Makefile ]; then
   make -s -C stubs/win32
