@@ -140,8 +140,8 @@ namespace Switcher
 
         /// <summary>
         /// Writes every binding to the settings file, one element per binding named after its
-        /// trigger's class, with enum values stored by name. On failure the in-memory bindings are
-        /// cleared and an InputSettingsException wraps the cause.
+        /// trigger's class, with enum values stored by name. On failure the in-memory bindings stay
+        /// as they are and an InputSettingsException wraps the cause.
         /// </summary>
         public void Save()
         {
@@ -240,20 +240,20 @@ namespace Switcher
             // Session triggers
             AddTrigger<KeyTrigger>(ApplicationCommands.SessionBegin,
                 new KeyTrigger(KeyEventType.Down,
-                    tildeKey | (Keys)0x400000),
+                    tildeKey | Utility.WindowsModifier),
                 InputTriggerScope.Global
             );
             // This trigger ends the session when its key is released, unlike the tilde variant
             // bound to the same command.
             AddTrigger<KeyTrigger>(ApplicationCommands.SessionBegin,
                 new KeyTrigger(KeyEventType.Down,
-                    Keys.Capital | (Keys)0x400000),
+                    Keys.Capital | Utility.WindowsModifier),
                 InputTriggerScope.Global
             ).EndSessionOnUp = true;
             AddTrigger<KeyTrigger>(ApplicationCommands.SessionEndActivate,
                 new KeyTrigger(KeyEventType.Down, Keys.Enter));
             AddTrigger<KeyTrigger>(ApplicationCommands.SessionEndActivate,
-                new KeyTrigger(KeyEventType.Down, Keys.Enter | (Keys)0x800000));
+                new KeyTrigger(KeyEventType.Down, Keys.Enter | Utility.ExtendedKey));
             AddTrigger<ScreenMouseTrigger>(ApplicationCommands.SessionEndActivate,
                 new ScreenMouseTrigger(MouseEventType.Up,
                 MouseButtons.Left, CornerEdges.None));
@@ -261,9 +261,9 @@ namespace Switcher
                 new ScreenMouseTrigger(MouseEventType.Up,
                 MouseButtons.Middle, CornerEdges.None));
             AddTrigger<KeyTrigger>(ApplicationCommands.SessionEndMinimizeAll,
-                new KeyTrigger(KeyEventType.Down, Keys.D | (Keys)0x400000));
+                new KeyTrigger(KeyEventType.Down, Keys.D | Utility.WindowsModifier));
             AddTrigger<KeyTrigger>(ApplicationCommands.SessionEndMinimizeAll,
-                new KeyTrigger(KeyEventType.Down, Keys.M | (Keys)0x400000));
+                new KeyTrigger(KeyEventType.Down, Keys.M | Utility.WindowsModifier));
             AddTrigger<WindowMouseTrigger>(ApplicationCommands.SessionEndMinimizeAll,
                 new WindowMouseTrigger(MouseEventType.Up, MouseButtons.Left,
                 WindowMouseRegion.Background));
@@ -295,9 +295,9 @@ namespace Switcher
             AddTrigger<KeyTrigger>(ApplicationCommands.WindowPrevious,
                 new KeyTrigger(KeyEventType.Down, Keys.Up));
             AddTrigger<KeyTrigger>(ApplicationCommands.WindowPrevious,
-                new KeyTrigger(KeyEventType.Down, tildeKey | (Keys)0x400000 | Keys.Shift));
+                new KeyTrigger(KeyEventType.Down, tildeKey | Utility.WindowsModifier | Keys.Shift));
             AddTrigger<KeyTrigger>(ApplicationCommands.WindowPrevious,
-                new KeyTrigger(KeyEventType.Down, Keys.Capital | (Keys)0x400000 | Keys.Shift));
+                new KeyTrigger(KeyEventType.Down, Keys.Capital | Utility.WindowsModifier | Keys.Shift));
             AddTrigger<ScreenMouseTrigger>(ApplicationCommands.WindowPrevious,
                 new ScreenMouseTrigger(MouseEventType.WheelUp,
                 MouseButtons.None, CornerEdges.None));
@@ -308,9 +308,9 @@ namespace Switcher
             AddTrigger<KeyTrigger>(ApplicationCommands.WindowNext,
                 new KeyTrigger(KeyEventType.Down, Keys.Down));
             AddTrigger<KeyTrigger>(ApplicationCommands.WindowNext,
-                new KeyTrigger(KeyEventType.Down, tildeKey | (Keys)0x400000));
+                new KeyTrigger(KeyEventType.Down, tildeKey | Utility.WindowsModifier));
             AddTrigger<KeyTrigger>(ApplicationCommands.WindowNext,
-                new KeyTrigger(KeyEventType.Down, Keys.Capital | (Keys)0x400000));
+                new KeyTrigger(KeyEventType.Down, Keys.Capital | Utility.WindowsModifier));
             AddTrigger<ScreenMouseTrigger>(ApplicationCommands.WindowNext,
                 new ScreenMouseTrigger(MouseEventType.WheelDown,
                 MouseButtons.None, CornerEdges.None));
@@ -330,7 +330,7 @@ namespace Switcher
         {
             _bindings.Add(new InputBinding(
                 ApplicationCommands.GetCommand(commandName),
-                (InputTrigger)trigger));
+                trigger));
             return trigger;
         }
 
@@ -344,7 +344,7 @@ namespace Switcher
         {
             _bindings.Add(new InputBinding(
                 ApplicationCommands.GetCommand(commandName),
-                (InputTrigger)trigger));
+                trigger));
             trigger.Scope = scope;
             return trigger;
         }

@@ -140,7 +140,7 @@ namespace Switcher
             get
             {
                 CreateParams parameters = base.CreateParams;
-                parameters.ExStyle |= 0x80;
+                parameters.ExStyle |= (int)NativeMethods.WindowExStyles.ToolWindow;
                 return parameters;
             }
         }

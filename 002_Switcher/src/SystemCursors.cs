@@ -16,8 +16,8 @@ namespace Switcher {
         if (_hand == null) {
           // Asks the system for its own hand cursor and falls back to the WinForms hand cursor
           // when none is returned; the result is cached after the first call.
-          IntPtr function = NativeMethods.LoadCursor(IntPtr.Zero, (IntPtr)32649);
-          _hand = function == IntPtr.Zero ? Cursors.Hand : new Cursor(function);
+          IntPtr cursor = NativeMethods.LoadCursor(IntPtr.Zero, (IntPtr)NativeConstants.IDC_HAND);
+          _hand = cursor == IntPtr.Zero ? Cursors.Hand : new Cursor(cursor);
         }
         return _hand;
       }

@@ -73,7 +73,7 @@ namespace Switcher.Input {
         private void ProcessKey(KeyEventType eventType, Keys key) {
             // Bit 23 of the hooked key flags an extended key, which lets NormalizeKeyCode tell
             // apart keys that share a code.
-            Boolean       extended = ((key & (Keys)(1 << 23)) == (Keys)(1 << 23));
+            Boolean       extended = ((key & Utility.ExtendedKey) == Utility.ExtendedKey);
             Boolean       isModifier = Utility.IsModifierKey(key);
 
             switch (eventType) {
@@ -84,7 +84,7 @@ namespace Switcher.Input {
 
                     // Modifiers are read again on every press, so a modifier released before this
                     // press drops out of the pending combination.
-                    _editingModifiers = (key & (Keys.Shift | Keys.Control | Keys.Alt | (Keys)(1 << 22)));
+                    _editingModifiers = (key & (Keys.Shift | Keys.Control | Keys.Alt | Utility.WindowsModifier));
 
                     if (!isModifier)
                         _editingKey     = Utility.NormalizeKeyCode(key & Keys.KeyCode, extended);
@@ -98,7 +98,7 @@ namespace Switcher.Input {
                         // Once a key is pending, a modifier released before it stays in the
                         // combination.
                         if (_editingKey == Keys.None)
-                            _editingModifiers = (key & (Keys.Shift | Keys.Control | Keys.Alt | (Keys)(1 << 22)));
+                            _editingModifiers = (key & (Keys.Shift | Keys.Control | Keys.Alt | Utility.WindowsModifier));
 
                         // Once every key has been released with nothing pending, editing ends,
                         // which sets Key to None.

@@ -70,7 +70,7 @@ namespace Switcher.Input
             // that the hook reports for extended keys; without it those keys would never compare
             // equal.
             if (Utility.IsKnownExtendedKey(key))
-                key |= (Keys)0x800000;
+                key |= Utility.ExtendedKey;
             this.Key = key;
             this.EventType = eventType;
         }

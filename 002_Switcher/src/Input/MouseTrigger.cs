@@ -73,7 +73,7 @@ namespace Switcher.Input
             {
                 // Any bit outside the four modifier flags, such as a key code in the low word,
                 // makes the value invalid. Keys.None passes and turns the modifier check off.
-                if ((value & ~(Keys.Alt | Keys.Control | Keys.Shift | (Keys)0x400000)) != Keys.None)
+                if ((value & ~(Keys.Alt | Keys.Control | Keys.Shift | Utility.WindowsModifier)) != Keys.None)
                     throw new ArgumentException("Value must consist of only modifier keys", "value");
                 _keyModifiers = value;
             }

@@ -143,7 +143,7 @@ namespace Switcher.UI
                 // Process key messages during session (keys are forwarded to the WindowSession)
                 //==================================================================================
 
-                const Keys modifierMask = Keys.Shift | Keys.Control | Keys.Alt | (Keys)0x400000;
+                const Keys modifierMask = Keys.Shift | Keys.Control | Keys.Alt | Utility.WindowsModifier;
                 // The key reaches the session before the end check, so the releasing key-up is
                 // forwarded too.
                 _manager.ProcessSessionKey(e);

@@ -709,7 +709,7 @@ namespace Switcher.Windowing
 
         #region Fields
 
-        private const Keys WindowsKeyModifier = (Keys)0x400000;
+        private const Keys WindowsKeyModifier = Utility.WindowsModifier;
 
         private Action _sessionBegin;
         private Action _sessionEnd;

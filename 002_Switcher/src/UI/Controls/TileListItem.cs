@@ -102,10 +102,10 @@ namespace Switcher.UI.Controls
 					ItemBackgroundSelectedHot = CreateItemBackgroundRenderer(14);
 					ItemBackgroundSelectedFocused = CreateItemBackgroundRenderer(11);
 					ItemBackgroundSelectedFocusedHot = CreateItemBackgroundRenderer(12);
-					ItemText = CreateRenderer("TEXTSTYLE", 4, 1);
-					ItemTextDescription = CreateRenderer("TEXTSTYLE", 9, 2);
-					ItemTextSummary = CreateRenderer("TEXTSTYLE", 2, 1);
-					GroupText = CreateRenderer("TEXTSTYLE", 1, 1);
+					ItemText = CreateRenderer("TEXTSTYLE", (int)TEXTSTYLEPARTS.TEXT_BODYTEXT, 1);
+					ItemTextDescription = CreateRenderer("TEXTSTYLE", (int)TEXTSTYLEPARTS.TEXT_CONTROLLABEL, 2);
+					ItemTextSummary = CreateRenderer("TEXTSTYLE", (int)TEXTSTYLEPARTS.TEXT_INSTRUCTION, 1);
+					GroupText = CreateRenderer("TEXTSTYLE", (int)TEXTSTYLEPARTS.TEXT_MAININSTRUCTION, 1);
 					// Valid only if every renderer exists, so code that checks IsValid can use any
 					// of them without a null check.
 					_valid = ((ItemBackground != null) && (ItemBackgroundHot != null) && (ItemBackgroundSelected != null) && (ItemBackgroundSelectedHot != null) && (ItemBackgroundSelectedFocused != null) && (ItemBackgroundSelectedFocusedHot != null) && (ItemText != null) && (ItemTextDescription != null) && (ItemTextSummary != null) && (GroupText != null));
