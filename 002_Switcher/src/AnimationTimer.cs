@@ -166,7 +166,7 @@ namespace Switcher
 			{
 				// Counter ticks over ticks per second gives seconds, e.g. 3000000 ticks at
 				// 10000000/s = 0.3 s.
-				result = (double)(query - _startTime) / (double)_timeFrequency;
+				result = (double)(query - _startTime) / _timeFrequency;
 			}
 			else
 			{

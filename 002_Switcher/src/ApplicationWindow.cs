@@ -594,7 +594,7 @@ namespace Switcher
             {
                 VerifyNotDisposed();
                 // The desktop is recognised by comparing against the shell window handle.
-                return (IntPtr)_thumbnail.SourceWindowHandle == NativeMethods.GetShellWindow();
+                return _thumbnail.SourceWindowHandle == NativeMethods.GetShellWindow();
             }
         }
         

@@ -60,7 +60,7 @@ namespace Switcher
 
         // The counter is pointer-sized, so converting through IntPtr gives the right width on
         // 32-bit and 64-bit processes.
-        return ((IntPtr)_memory.PrivateUsage).ToInt64();
+        return _memory.PrivateUsage.ToInt64();
       }
     }
 

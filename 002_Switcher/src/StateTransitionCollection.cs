@@ -15,8 +15,7 @@ namespace Switcher
 		
 		public bool Contains(T source, T destination)
 		{
-			var t = new StateTransition<T>(source, destination);
-			return _transitions.ContainsKey(t);
+			return _transitions.ContainsKey(new StateTransition<T>(source, destination));
 		}
 		
 		Dictionary<StateTransition<T>, bool> _transitions = new Dictionary<StateTransition<T>, bool>();

@@ -156,7 +156,7 @@ namespace Switcher
             set
             {
                 // The cast truncates: 0.5 stores 127, which reads back as 127/255, about 0.498.
-                byte n = (byte)(value * (double)byte.MaxValue);
+                byte n = (byte)(value * byte.MaxValue);
                 if (_properties.Opacity != n)
                 {
                     _properties.Flags |= NativeMethods.ThumbnailFlags.Opacity;

@@ -20,10 +20,9 @@ namespace Switcher.Animation
             // Subtracting raw0 and dividing by the range makes the curve start at 0 and end at 1.
             double raw0 = 1 / (1 + Math.Pow(Math.E, Power));
             double raw1 = 1 / (1 + Math.Pow(Math.E, -Power));
-            double rawRange = raw1 - raw0;
 
             Raw0 = raw0;
-            RawRange = rawRange;
+            RawRange = raw1 - raw0;
         }
 
         /// <summary>

@@ -222,7 +222,7 @@ namespace Switcher.UI
 
         protected override void WndProc(ref Message m)
         {
-            NativeMethods.WindowMessages uMsg = (NativeMethods.WindowMessages)(uint)m.Msg;
+            NativeMethods.WindowMessages uMsg = (NativeMethods.WindowMessages)m.Msg;
             // Rechecks whenever composition is toggled, and still passes the message on.
             if(uMsg == NativeMethods.WindowMessages.DwmCompositionChanged)
             {

@@ -302,7 +302,7 @@ namespace Switcher.Visuals
             int commaIndex = format.IndexOf(',');
             float width, height;
 
-            // minimum of 2 letters per element and a comma
+            // minimum of 1 letter per element and a comma
             if (commaIndex != -1 && commaIndex >= 1 && (format.Length - commaIndex - 1) >= 1
                 && float.TryParse(format.Substring(0, commaIndex), out width)
                 && float.TryParse(format.Substring(commaIndex + 1), out height)
@@ -419,8 +419,7 @@ namespace Switcher.Visuals
                 return SizeF.Empty;
 
             SizeF size;
-            Chunk[] chunks = Chunkify(context, bounds, out size);
-            data = chunks;
+            data = Chunkify(context, bounds, out size);
 
             return size;
         }

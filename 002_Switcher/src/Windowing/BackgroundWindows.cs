@@ -53,7 +53,7 @@ namespace Switcher.Windowing {
       _thumbnails = thumbnails;
       // The matrix is cloned so the caller may dispose or change its own. This copy is disposed in
       // Dispose.
-      _screenToWorldTransform = (Matrix)screenToWorldTransform.Clone();
+      _screenToWorldTransform = screenToWorldTransform.Clone();
       SetupAnimation(animation);
     }
 

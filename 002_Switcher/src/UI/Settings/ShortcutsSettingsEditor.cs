@@ -67,8 +67,7 @@ namespace Switcher.UI.Settings
 
         private void SetupSettings()
         {
-            Action updateAction = UpdateShortcutLabels;
-            RuntimeSettings.Application.RegisterAndRunComponentUpdateHandler(this, updateAction);
+            RuntimeSettings.Application.RegisterAndRunComponentUpdateHandler(this, UpdateShortcutLabels);
         }
 
         private void ShowInputSettingsDialog(InputBindingsDialog dialog)

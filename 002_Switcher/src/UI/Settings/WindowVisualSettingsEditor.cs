@@ -437,13 +437,9 @@ namespace Switcher.UI.Settings
 
 		private void SetupSettings()
 		{
-			Action update = new Action(() =>
-			{
-				LoadStateData();
-			});
 			// The handler is keyed to this control and reloads the current state whenever the
 			// application settings update.
-			RuntimeSettings.Application.RegisterAndRunComponentUpdateHandler(this, update);
+			RuntimeSettings.Application.RegisterAndRunComponentUpdateHandler(this, LoadStateData);
 		}
 
 		/// <summary>
