@@ -51,7 +51,7 @@ namespace Switcher
 
         public static int ValueInterpolator(double x, int source, int dest)
         {
-            // Rounded to the nearest integer, away from even by default: x=0.5 between 0 and 3
+            // Rounded to the nearest integer, halves to even by default: x=0.5 between 0 and 3
             // gives 1.5, which rounds to 2.
             return (int)Math.Round(source * (1 - x) + dest * x);
         }

@@ -61,12 +61,12 @@ namespace Switcher.Animation
         public void End()
         {
             // Store animating state
-            State isAnimating = _state;
+            State oldState = _state;
             // State is cleared before any notification, so a nested End on this node finds
             // NotAnimating and does nothing.
             _state = State.NotAnimating;
 
-            if (isAnimating != State.NotAnimating)
+            if (oldState != State.NotAnimating)
             {
                 if (_timer != null)
                 {

@@ -57,7 +57,7 @@ namespace Switcher.Animation
         {
             // Set when at least one child is animating before this tick. The event is raised only
             // if none is animating after the children update.
-            bool allChildrenFinished = false;
+            bool anyChildAnimating = false;
 
             // With no handler attached, both child scans are skipped.
             if (ChildrenAnimationFinished != null)
@@ -67,7 +67,7 @@ namespace Switcher.Animation
                 {
                     if (GetChild(i).IsAnimating)
                     {
-                        allChildrenFinished = true;
+                        anyChildAnimating = true;
                         break;
                     }
                 }
@@ -75,21 +75,21 @@ namespace Switcher.Animation
 
             base.UpdateCore();
 
-            if (allChildrenFinished)
+            if (anyChildAnimating)
             {
                 // Check if any children are still animating
-                allChildrenFinished = false;
+                anyChildAnimating = false;
 
                 for (int i = 0; i < ChildrenCount; i++)
                 {
                     if (GetChild(i).IsAnimating)
                     {
-                        allChildrenFinished = true;
+                        anyChildAnimating = true;
                         break;
                     }
                 }
 
-                if (!allChildrenFinished)
+                if (!anyChildAnimating)
                 {
                     // Raised once, on the tick where the last child stops. A group with no
                     // animating children before the tick raises nothing. The group itself is not

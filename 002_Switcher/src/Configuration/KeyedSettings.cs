@@ -52,10 +52,10 @@ namespace Switcher.Configuration {
         }
         private void InitialLoad() {
             // Determine if it's a first start
-            string FirstStartName = NameFromKey(_firstStartKey);
+            string firstStartName = NameFromKey(_firstStartKey);
             // The first-start setting must exist and be a bool; a missing name or another type
             // throws here.
-            bool firstStart = (bool)_baseSettings[FirstStartName];
+            bool firstStart = (bool)_baseSettings[firstStartName];
             if (firstStart) {
                 try {
                     // First start - upgrade the settings from the previous version (if any) and then 
@@ -72,7 +72,7 @@ namespace Switcher.Configuration {
                 finally {
                     // This runs in finally, so the upgrade is tried only once even when it fails.
                     // The false value is held in memory until Save.
-                    _baseSettings[FirstStartName] = false;
+                    _baseSettings[firstStartName] = false;
                 }
             }
 

@@ -47,9 +47,9 @@ namespace Switcher.Configuration
             {
                 var properties = new PropertyDescriptorCollection(null);
 
-                foreach (PropertyDescriptor destDescriptor in base.GetProperties(attributes))
+                foreach (PropertyDescriptor property in base.GetProperties(attributes))
                 {
-                    properties.Add(CreateProperty(destDescriptor));
+                    properties.Add(CreateProperty(property));
                 }
 
                 return properties;

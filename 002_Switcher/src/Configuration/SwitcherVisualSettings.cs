@@ -24,11 +24,11 @@ namespace Switcher.Configuration
 		{
 			// The namespaces of Visual and SwitcherVisuals are registered in addition to the
 			// settings namespace.
-			var l = new XmlLoader(document, Namespace);
-			l.AddNamespace(typeof(Switcher.Visuals.Visual).Namespace);
-			l.AddNamespace(typeof(SwitcherVisuals).Namespace);
+			var loader = new XmlLoader(document, Namespace);
+			loader.AddNamespace(typeof(Switcher.Visuals.Visual).Namespace);
+			loader.AddNamespace(typeof(SwitcherVisuals).Namespace);
 
-			return l;
+			return loader;
 		}
 
 		protected override void ResetValue()

@@ -55,7 +55,7 @@ namespace Switcher.Input
         {
         }
 
-        #region \Events
+        #region Events
 
         /// <summary>
         /// Occurs when a mouse event is received.

@@ -419,13 +419,13 @@ namespace Switcher.Input {
 				using (StringFormat format = CreateDefaultStringFormat()) {
 					using (Brush lineBrush = new SolidBrush(isSelected ? System.Drawing.SystemColors.HighlightText : this.listBox.ForeColor))
 					using (Brush descriptionBrush = new SolidBrush(isSelected ? System.Drawing.SystemColors.HighlightText : System.Drawing.SystemColors.GrayText))
-					using (Brush fileBrush = new SolidBrush(isSelected ? System.Drawing.SystemColors.HighlightText : this.listBox.ForeColor))
+					using (Brush summaryBrush = new SolidBrush(isSelected ? System.Drawing.SystemColors.HighlightText : this.listBox.ForeColor))
 					{
 						Font font = this.listBox.Font;
 
 						graphics.DrawString(item.Text, font, lineBrush, textBounds);
 						graphics.DrawString(item.Description, font, descriptionBrush, descriptionBounds);
-						graphics.DrawString(item.Summary, font, fileBrush, summaryBounds);
+						graphics.DrawString(item.Summary, font, summaryBrush, summaryBounds);
 					}
 				}
 			}

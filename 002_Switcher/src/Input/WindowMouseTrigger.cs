@@ -65,11 +65,11 @@ namespace Switcher.Input
       InputTriggerEventResult result = base.ProcessEvent(e);
       if (result != InputTriggerEventResult.None)
       {
-        int win;
+        int windowIndex;
         ApplicationWindow app;
         // The point is relative to the thumbnail window's client area including padding, so the
         // hit test must work in those coordinates.
-        bool winHit = e.Session.HitTest((PointF)e.Point, out win, out app);
+        bool winHit = e.Session.HitTest(e.Point, out windowIndex, out app);
 
         switch (_region)
         {

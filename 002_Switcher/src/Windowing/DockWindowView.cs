@@ -283,9 +283,9 @@ namespace Switcher.Windowing
             }
 
             /// <summary>
-            /// The dockedPanelBounds parameter receives the full dock frame.
+            /// The dockFrameBounds parameter receives the full dock frame.
             /// </summary>
-            private RectangleF CalculateContentPanelBounds(ScreenEdge edge, float paddingSize, RectangleF dockedPanelBounds)
+            private RectangleF CalculateContentPanelBounds(ScreenEdge edge, float paddingSize, RectangleF dockFrameBounds)
             {
                 RectangleF bounds;
                 switch (GetOrientation(edge))
@@ -293,15 +293,15 @@ namespace Switcher.Windowing
                     case Orientation.Horizontal:
                         bounds = new RectangleF(
                             _workingBounds.X,
-                            edge == ScreenEdge.Top ? dockedPanelBounds.Bottom : _workingBounds.Y,
+                            edge == ScreenEdge.Top ? dockFrameBounds.Bottom : _workingBounds.Y,
                             _workingBounds.Width,
-                            _workingBounds.Height - dockedPanelBounds.Height);
+                            _workingBounds.Height - dockFrameBounds.Height);
                         break;
                     case Orientation.Vertical:
                         bounds = new RectangleF(
-                            edge == ScreenEdge.Left ? dockedPanelBounds.Right : _workingBounds.X,
+                            edge == ScreenEdge.Left ? dockFrameBounds.Right : _workingBounds.X,
                             _workingBounds.Y,
-                            _workingBounds.Width - dockedPanelBounds.Width,
+                            _workingBounds.Width - dockFrameBounds.Width,
                             _workingBounds.Height);
                         break;
                     default:

@@ -111,8 +111,7 @@ namespace Switcher.Windowing
             if ((opacity > 0 || _layerOpacity > 0) &&
                 ((bounds != _layerBounds) || (opacity != _layerOpacity) || _dirtyContent))
             {
-                IntPtr hdc = IntPtr.Zero;
-                IntPtr hdcDestination = IntPtr.Zero;
+                IntPtr hdcSource = IntPtr.Zero;
                 GCHandle handleSourceSize = new GCHandle();
                 GCHandle handleSourceLocation = new GCHandle();
                 IntPtr hBitmap = IntPtr.Zero;
@@ -129,7 +128,7 @@ namespace Switcher.Windowing
                 if (_dirtyContent && (opacity > 0))
                 {
                     // Painted first: a paint that throws leaves the flag set and pins nothing.
-                    PaintToDC(out hdcDestination, out hBitmap, out hOldBitmap);
+                    PaintToDC(out hdcSource, out hBitmap, out hOldBitmap);
 
                     _dirtyContent = false;
 
@@ -143,15 +142,15 @@ namespace Switcher.Windowing
                 {
                     NativeMethods.UpdateLayeredWindow(Form.Handle, IntPtr.Zero, ref pt,
                         handleSourceSize.IsAllocated ? handleSourceSize.AddrOfPinnedObject() : IntPtr.Zero,
-                        hdcDestination, handleSourceLocation.IsAllocated ? handleSourceLocation.AddrOfPinnedObject() : IntPtr.Zero,
+                        hdcSource, handleSourceLocation.IsAllocated ? handleSourceLocation.AddrOfPinnedObject() : IntPtr.Zero,
                         0, ref blend, NativeMethods.LayeredWindowFlags.Alpha);
                 }
                 finally
                 {
-                    if (hdcDestination != IntPtr.Zero)
+                    if (hdcSource != IntPtr.Zero)
                     {
-                        NativeMethods.SelectObject(hdcDestination, hOldBitmap);
-                        NativeMethods.DeleteDC(hdcDestination);
+                        NativeMethods.SelectObject(hdcSource, hOldBitmap);
+                        NativeMethods.DeleteDC(hdcSource);
                         NativeMethods.DeleteObject(hBitmap);
                     }
                     if (handleSourceLocation.IsAllocated == true)

@@ -411,7 +411,7 @@ namespace Switcher.Windowing
                 {
                     screenBounds[i] = Utility.Transform(
                         _session.ScreenToWorldTransform,
-                        (RectangleF)screens[i].WorkingArea);
+                        screens[i].WorkingArea);
                 }
                 return screenBounds;
             }
@@ -419,7 +419,7 @@ namespace Switcher.Windowing
             private RectangleF GetAllScreenBounds()
             {
                 return Utility.Transform(_session.ScreenToWorldTransform,
-                    (RectangleF)ScreenManager.AllBounds);
+                    ScreenManager.AllBounds);
             }
 
             /// <summary>
@@ -439,18 +439,18 @@ namespace Switcher.Windowing
                     if (windowInteraction[i] != WindowInteractionMode.Hidden)
                     {
                         // Compute maximum screen overlap.
-                        float value = float.NegativeInfinity;
+                        float maxArea = float.NegativeInfinity;
                         RectangleF windowBounds = _windows[i].InitialBounds;
                         for (int j = 0; j < screenBounds.Length; j++)
                         {
-                            RectangleF boundsA = RectangleF.Intersect(
+                            RectangleF intersection = RectangleF.Intersect(
                                 screenBounds[j], windowBounds);
                             float boundsArea =
-                                boundsA.Width * boundsA.Height;
-                            if (boundsArea > value)
+                                intersection.Width * intersection.Height;
+                            if (boundsArea > maxArea)
                             {
                                 index = j;
-                                value = boundsArea;
+                                maxArea = boundsArea;
                             }
                         }
                     }
@@ -580,8 +580,8 @@ namespace Switcher.Windowing
                 scaleRatio = Math.Min(scaleRatio, 1);
 
                 // Compute transform to fit layout bounds inside WorkingBounds.
-                double basex = -(double)layoutBounds.Left * scaleRatio;
-                double basey = -(double)layoutBounds.Top * scaleRatio;
+                double basex = -layoutBounds.Left * scaleRatio;
+                double basey = -layoutBounds.Top * scaleRatio;
 
                 basex += workingBounds.X + (
                     workingBounds.Width - layoutBounds.Width * scaleRatio) / 2;

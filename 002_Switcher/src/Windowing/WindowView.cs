@@ -14,7 +14,7 @@ namespace Switcher.Windowing
     /// A view of <see cref="Windowing.WindowSession"/>.
     /// </summary>
     /// <remarks>
-    /// Use <see cref="WindowViewFactory.Create"/> to create a new instance.
+    /// Use <see cref="WindowViewType.CreateView"/> to create a new instance.
     /// </remarks>
     public abstract class WindowView : IDisposable
     {
@@ -130,7 +130,7 @@ namespace Switcher.Windowing
         /// Gets the command window for the specified command source.
         /// </summary>
         /// <param name="source">Each source triggers a command. Each command operates on
-        /// an <see cref="Interop.ITaskWindow" /> instance.</param>
+        /// an <see cref="ApplicationWindow" /> instance.</param>
         /// <returns>An application window or null reference.</returns>
         public ApplicationWindow GetCommandWindow(CommandSource source)
         {
@@ -146,7 +146,7 @@ namespace Switcher.Windowing
         /// Gets the index of the command window for the specified command source.
         /// </summary>
         /// <param name="source">Each source triggers a command. Each
-        /// command operates on an <see cref="Interop.ITaskWindow" /> instance.</param>
+        /// command operates on an <see cref="ApplicationWindow" /> instance.</param>
         /// <returns>An application window index.</returns>
         public virtual int GetCommandWindowIndex(CommandSource source)
         {

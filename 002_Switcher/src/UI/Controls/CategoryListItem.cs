@@ -59,8 +59,8 @@ namespace Switcher.UI.Controls
 		/// </summary>
 		private void CalculateLayout(Graphics graphics, Control parent, out RectangleF bounds, out RectangleF textBounds)
 		{
-			int clientSizeInt = parent.ClientSize.Width;
-			int textWidth = clientSizeInt - base.Padding.Horizontal;
+			int clientWidth = parent.ClientSize.Width;
+			int textWidth = clientWidth - base.Padding.Horizontal;
 			SizeF extent;
 			if (TileListItem.Renderer.IsValid)
 			{
@@ -73,8 +73,8 @@ namespace Switcher.UI.Controls
 					extent = graphics.MeasureString(_text, parent.Font, textWidth, stringFormat);
 				}
 			}
-			bounds = new RectangleF(0f, 0f, (float)clientSizeInt, (float)base.Padding.Vertical + extent.Height);
-			textBounds = new RectangleF((float)base.Padding.Left, (bounds.Height - extent.Height) / 2f, extent.Width, extent.Height);
+			bounds = new RectangleF(0f, 0f, clientWidth, base.Padding.Vertical + extent.Height);
+			textBounds = new RectangleF(base.Padding.Left, (bounds.Height - extent.Height) / 2f, extent.Width, extent.Height);
 		}
 
 		public override SizeF Measure(Graphics graphics, Control parent)

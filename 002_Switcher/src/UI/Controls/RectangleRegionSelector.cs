@@ -17,8 +17,8 @@ namespace Switcher.UI.Controls
             for (int i = 0; i < 9; i++)
             {
                 int x = i % 3, y = i / 3;
-                RectangleRegion edge = (RectangleRegion)(1 << (y * 4 + x));
-                CheckedButton button = new CheckedButton(this, edge);
+                RectangleRegion region = (RectangleRegion)(1 << (y * 4 + x));
+                CheckedButton button = new CheckedButton(this, region);
                 // The array is indexed [column, row], as in the layout panel. The button keeps
                 // its region for the Value getter and setter.
                 _buttons[x, y] = button;

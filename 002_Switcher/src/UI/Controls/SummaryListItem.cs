@@ -33,7 +33,7 @@ namespace Switcher.UI.Controls
 			int insertionIndex = (index + 1);
 
 			// Scanning stops at the next group heading, so the item is placed after the last entry
-			// of its group whose text is not greater, keeping each group sorted by ordinal-culture
+			// of its group whose text is not greater, keeping each group sorted by culture-sensitive
 			// CompareTo; equal texts go after existing ones.
 			for (int i = index + 1; i < list.Items.Count; i++)
 			{
@@ -316,10 +316,10 @@ namespace Switcher.UI.Controls
 		/// <returns>A <see cref="SizeF"/> indicating the size of the item.</returns>
 		public override SizeF Measure(Graphics graphics, Control parent)
 		{
-			RectangleF rect0, rect1, rect2, rect3, rect4;
-			CalculateLayout(graphics, parent, out rect0, out rect1, out rect2, out rect3, out rect4);
+			RectangleF bounds, contentBounds, textBounds, descriptionBounds, summaryBounds;
+			CalculateLayout(graphics, parent, out bounds, out contentBounds, out textBounds, out descriptionBounds, out summaryBounds);
 
-			return rect0.Size;
+			return bounds.Size;
 		}
 
 		/// <summary>

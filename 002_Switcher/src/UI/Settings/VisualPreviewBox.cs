@@ -40,8 +40,8 @@ namespace Switcher.UI.Settings
 
             _contextMenu = new ContextMenuStrip();
 
-            ToolStripItem i1 = _contextMenu.Items.Add("&Copy");
-            i1.Click += delegate(Object o, EventArgs e)
+            ToolStripItem copyItem = _contextMenu.Items.Add("&Copy");
+            copyItem.Click += delegate(Object o, EventArgs e)
             {
                 using (Bitmap bitmap = new Bitmap(480, 360))
                 {
