@@ -18,7 +18,7 @@ dotnet build Donate/Donate.csproj -nologo -v q
 dotnet build tests/Switcher.Tests/Switcher.Tests.csproj -nologo -v q
 if [ -f stubs/win32/Makefile ]; then
   make -s -C stubs/win32
-  for d in 002_Switcher/bin/Debug/net48 tests/Switcher.Tests/bin/Debug/net48; do
+  for d in Switcher/bin/Debug/net48 tests/Switcher.Tests/bin/Debug/net48; do
     for f in libwin32stub.so Switcher.exe.config; do
       cmp -s "stubs/win32/$f" "$d/$f" || cp --remove-destination "stubs/win32/$f" "$d/"
     done

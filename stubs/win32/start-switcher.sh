@@ -6,7 +6,7 @@
 # the folder named by WIN32STUB_RUN (default /tmp/switcher-run).
 set -eu
 top=$(cd "$(dirname "$0")/../.." && pwd)
-bin="$top/002_Switcher/bin/Debug/net48"
+bin="$top/Switcher/bin/Debug/net48"
 # A new file, and only when it differs: a running copy keeps the library it has mapped.
 for f in libwin32stub.so Switcher.exe.config; do
   cmp -s "$top/stubs/win32/$f" "$bin/$f" || cp --remove-destination "$top/stubs/win32/$f" "$bin/"
